@@ -33,6 +33,12 @@ namespace Shared
             Wbs_TaskList = 7
         }
 
+        public enum DownloadStatus
+        {
+            Downloaded = 0,
+            OpenFile = 1
+        }
+
         public class Document
         {
             public enum DocumentBrand

@@ -24,6 +24,27 @@ namespace Shared
         public int ProjectSecurity { get; set; }
         public int ShowProjIndependentDocs { get; set; }
 
+        public System.Net.ICredentials oCredentials { get; set; }
+        public string LocalUserAppDataPath { get; set; } = Path.GetTempPath();
+        public string ProxyURL { get; set; } = string.Empty;
+        public string ProxyUserName { get; set; } = string.Empty;
+        public string ProxyPassword { get; set; } = string.Empty;
+        public int LocalServerID { get; set; }
+        public int LogOnServerID { get; set; }
+        public string LogOnServerName { get; set; } = string.Empty;
+        public int MainServerID { get; set; }
+        public int ServerID { get; set; }
+        public int ServerConnectionMode { get; set; }
+        public int RunningOnThread { get; set; }
+        public string SloginID { get; set; } = string.Empty;
+        public string sLogin_ID { get; set; } = string.Empty;
+        public string sToken { get; set; } = string.Empty;
+        public string UserName { get; set; } = string.Empty;
+        public string UserOriginCode { get; set; } = string.Empty;
+        public int LogID { get; set; }
+        public DateTime NextIdleTime { get; set; }
+        public IShowObjects oIShowObj { get; set; }
+
         #endregion
 
         #region Server connection
@@ -62,9 +83,11 @@ namespace Shared
             oConnection.Open();
             if (bCreate)
             {
-                string sScript = File.ReadAllText(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Tools).Assembly.CodeBase).LocalPath), "Server", "wrench.sql"));
-                using (SqliteCommand oCmd = new SqliteCommand(sScript, oConnection))
+                string sServer = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Tools).Assembly.CodeBase).LocalPath), "Server");
+                using (SqliteCommand oCmd = new SqliteCommand(File.ReadAllText(Path.Combine(sServer, "wrench.sql")), oConnection))
                     oCmd.ExecuteNonQuery();
+                foreach (string sFile in Directory.GetFiles(Path.Combine(sServer, "files")))
+                    File.Copy(sFile, Path.Combine(FileStorePath, Path.GetFileName(sFile)), true);
             }
             return 1;
         }
