@@ -1316,14 +1316,14 @@ namespace WrenchoutLookAddIn
 
         public int GetObjectTypeSQL(Shared.Enumerators.Objects eObjectType, int iGenoKey_OR_BOMCategory, Enumerators.EnumExplorerView eExplorerView, ref string sFields, ref string sJoins, ref string sWhere, ref string sOrderBy, ref string rsErr)
         {
-            int iret = 0;
+            int iret = new FrameworkTools(ref oTools).GetObjectTypeSQL(eObjectType, iGenoKey_OR_BOMCategory, eExplorerView, ref sFields, ref sJoins, ref sWhere, ref sOrderBy, ref rsErr);
             return iret;
         }
 
         public int GetExplorerObjectDetailsNucleus(int iGenokey, NucleusEnumerators.Nucleus_Objects oObjectType, 
         string sFilterCondition, ref string sFieldList, int iViewType, ref int iRowCount, string sCustomCharFields, ref DataSet oDsExplorer, ref string sError)
         {
-            int iRet = -1;
+            int iRet = new FrameworkTools(ref oTools).GetExplorerObjectDetailsNucleus(iGenokey, oObjectType, sFilterCondition, ref sFieldList, iViewType, ref iRowCount, sCustomCharFields, ref oDsExplorer, ref sError);
             return iRet;
         }
 

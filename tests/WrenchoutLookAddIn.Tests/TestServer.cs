@@ -6,7 +6,7 @@ using Shared;
 namespace WrenchoutLookAddIn.Tests
 {
     /// <summary>
-    /// A fresh stand-in server database for each test, in its own temp folder.
+    /// A fresh stand-in server database for each test, in its own temp folder, and the add-in's configuration for it.
     /// </summary>
     static class TestServer
     {
@@ -23,6 +23,32 @@ namespace WrenchoutLookAddIn.Tests
             oTools.ApplicationPath = NewFolder();
             oTools.ServerURL = "wrench.db";
             oTools.Initilise();
+            return oTools;
+        }
+
+        /// <summary>
+        /// Writes WrenchConfig.xml (SERVER_URL encrypted) naming wrench.db beside it; gives its path.
+        /// </summary>
+        public static string NewConfig()
+        {
+            string sUrl, sErr;
+            Cryptography.Encrypt_String("wrench.db", out sUrl, out sErr);
+            string sPath = Path.Combine(NewFolder(), "WrenchConfig.xml");
+            File.WriteAllText(sPath, "<WrenchConfig><SERVER><SERVER_URL>" + sUrl + "</SERVER_URL><PROXY_URL></PROXY_URL></SERVER><OPTIONS><LOCAL_SERVER>1</LOCAL_SERVER></OPTIONS></WrenchConfig>");
+            return sPath;
+        }
+
+        /// <summary>
+        /// Connects as the add-in does, with a fresh database.
+        /// </summary>
+        public static Tools Connect(out cWrenchConnection oConnection)
+        {
+            Tools oTools = new Tools();
+            string sErr = string.Empty;
+            oConnection = new cWrenchConnection(ref oTools);
+            oConnection.sConfigPath = NewConfig();
+            if (oConnection.ConnectToWrenchSrv(ref sErr) != 1)
+                throw new Exception(sErr);
             return oTools;
         }
 

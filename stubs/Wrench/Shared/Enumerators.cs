@@ -8,7 +8,9 @@ namespace Shared
         {
             None = -1,
             Document = 0,
+            DOC = Document,
             WBS = 1,
+            TSK = WBS,
             Part = 2,
             ChangeRequest = 3,
             ChangeNotification = 4,
@@ -39,6 +41,40 @@ namespace Shared
             OpenFile = 1
         }
 
+        public enum AddFileType
+        {
+            eNone = -1,
+            Normal = 0,
+            NORMAL_FILE = Normal,
+            Outlook = 1,
+            Composer = 2
+        }
+
+        public enum ObjectType
+        {
+            DocumentMaster = 0
+        }
+
+        public enum FileOperationType
+        {
+            Add = 0,
+            CheckOut = 1
+        }
+
+        public enum DocumentTabs
+        {
+            FILE_RECEIPTS = 5
+        }
+
+        public enum BOM_Actions
+        {
+            Release = 0
+        }
+
+        public struct DocumentTaskRevsionData
+        {
+        }
+
         public class Document
         {
             public enum DocumentBrand
@@ -46,6 +82,30 @@ namespace Shared
                 Reference = 0,
                 Agency = 1,
                 IKD = 2
+            }
+        }
+
+        public class ChangeManagement
+        {
+            public enum EDCR_ORIGINS
+            {
+                eDocumentMaster = 0
+            }
+        }
+
+        public class ControlSettings
+        {
+            public enum ViewerSettings
+            {
+                Default = 0
+            }
+        }
+
+        public class Transmittal
+        {
+            public enum UICalledFrom
+            {
+                Explorer = 0
             }
         }
     }

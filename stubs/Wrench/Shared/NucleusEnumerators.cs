@@ -6,8 +6,10 @@ namespace Shared
         public enum Nucleus_Objects
         {
             Document = 0,
+            DOCUMENT_MASTER = Document,
             WBS = 1,
             Part = 2,
+            PART = Part,
             ChangeRequest = 3,
             ChangeNotification = 4,
             Project = 5,
@@ -23,7 +25,50 @@ namespace Shared
         public enum ReturnCode_Nucleus
         {
             Fail = -1,
-            Pass = 1
+            Pass = 1,
+            SUCCESS = Pass
+        }
+
+        public class Document
+        {
+            public enum DocumentType
+            {
+                NA = 0
+            }
+
+            public enum Objects
+            {
+                Document = 0
+            }
+
+            public enum ObjectSubType
+            {
+                None = 0
+            }
+        }
+
+        public class s_Document
+        {
+            public enum ASSOCIATION_TYPE
+            {
+                eCLIENT_COMMENT = 1
+            }
+        }
+
+        public class Nucleus_Routing
+        {
+            public enum ROUTE_TYPE
+            {
+                NOTIFY = 2
+            }
+        }
+
+        public class Utilities
+        {
+            public enum WrenchDriveSecurityOperation
+            {
+                Add = 0
+            }
         }
     }
 }

@@ -14,6 +14,11 @@ namespace Shared
 
         SqliteConnection oConnection = null;
 
+        /// <summary>
+        /// The client's current server connection: the tools object initialised last.
+        /// </summary>
+        public static Tools Current { get; private set; }
+
         public int Native = 1;
         public string ApplicationName { get; set; } = "Wrench Enterprise";
         public string ApplicationPath { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
@@ -81,6 +86,7 @@ namespace Shared
                 oConnection.Dispose();
             oConnection = new SqliteConnection("Data Source=" + sPath);
             oConnection.Open();
+            Current = this;
             if (bCreate)
             {
                 string sServer = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Tools).Assembly.CodeBase).LocalPath), "Server");
