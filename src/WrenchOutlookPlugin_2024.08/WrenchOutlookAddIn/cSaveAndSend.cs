@@ -159,41 +159,41 @@ namespace WrenchoutLookAddIn
                 sConfigFilePath = System.IO.Path.Combine(sClinetPath, "WrenchConfig.xml");
 
                 // Get and decrypt Wrench URL from the configuration file
-                if (Manager.ReadData("SERVER", "SERVER_URL", out sValue, sConfigFilePath, out sStatusMsg) != 1)
+                if (Manager.ReadData("SERVER", "SERVER_URL", ref sValue, sConfigFilePath, ref sStatusMsg) != 1)
                     throw new Exception(string.Format("Failed to read Wrench server URL. ERROR : {0}", sStatusMsg));
 
-                if (Cryptography.Decrypt_String(sValue, out sReturnData, out sStatusMsg) != 1)
+                if (Cryptography.Decrypt_String(sValue, ref sReturnData, ref sStatusMsg) != 1)
                     throw new Exception(string.Format("Failed to decrypt Wrench server URL. ERROR : {0}", sStatusMsg));
 
                 roTools.ServerURL = sReturnData.Replace("\0", "");
 
                 // Check if proxy settings are provided in the configuration file if so assign them
 
-                if (Manager.ReadData("SERVER", "PROXY_URL", out sValue, sConfigFilePath, out sStatusMsg) != 1)
+                if (Manager.ReadData("SERVER", "PROXY_URL", ref sValue, sConfigFilePath, ref sStatusMsg) != 1)
                     throw new Exception(string.Format("Failed to read proxy server URL. ERROR : {0}", sStatusMsg));
 
                 if (!String.IsNullOrEmpty(sValue))
                 {
-                    if (Cryptography.Decrypt_String(sValue, out sReturnData, out sStatusMsg) != 1)
+                    if (Cryptography.Decrypt_String(sValue, ref sReturnData, ref sStatusMsg) != 1)
                         throw new Exception(string.Format("Failed to decrypt Wrench server URL. ERROR : {0}", sStatusMsg));
 
                     roTools.ProxyURL = sReturnData.Replace("\0", "");
 
-                    if (Manager.ReadData("SERVER", "PROXY_USER_NAME", out sValue, sConfigFilePath, out sStatusMsg) != 1)
+                    if (Manager.ReadData("SERVER", "PROXY_USER_NAME", ref sValue, sConfigFilePath, ref sStatusMsg) != 1)
                         throw new Exception(string.Format("Failed to read proxy server login name. ERROR : {0}", sStatusMsg));
 
-                    if (String.IsNullOrEmpty(sValue) || Cryptography.Decrypt_String(sValue, out sReturnData, out sStatusMsg) != 1)
+                    if (String.IsNullOrEmpty(sValue) || Cryptography.Decrypt_String(sValue, ref sReturnData, ref sStatusMsg) != 1)
                         throw new Exception(string.Format("Failed to decrypt Wrench server login name. ERROR : {0}", sStatusMsg));
 
                     roTools.ProxyUserName = sReturnData.Replace("\0", "");
 
-                    if (Manager.ReadData("SERVER", "PROXY_PASSWORD", out sValue, sConfigFilePath, out sStatusMsg) != 1)
+                    if (Manager.ReadData("SERVER", "PROXY_PASSWORD", ref sValue, sConfigFilePath, ref sStatusMsg) != 1)
                         throw new Exception(string.Format("Failed to read proxy server login password. ERROR : {0}", sStatusMsg));
                     // Password is optional as domain login can be used. Decrypt only if it is provided.
                     if (!String.IsNullOrEmpty(sValue))
                     {
 
-                        if (Cryptography.Decrypt_String(sValue, out sReturnData, out sStatusMsg) != 1)
+                        if (Cryptography.Decrypt_String(sValue, ref sReturnData, ref sStatusMsg) != 1)
                             throw new Exception(string.Format("Failed to decrypt proxy server login password. ERROR : {0}", sStatusMsg));
 
                         roTools.ProxyPassword = sReturnData.Replace("\0", "");
@@ -201,7 +201,7 @@ namespace WrenchoutLookAddIn
 
                 }
                 //Get Serverid to knw whether the login is local or cloud
-                if (Manager.ReadData("OPTIONS", "LOCAL_SERVER", out sReturnData, sConfigFilePath, out sStatusMsg) != 1)
+                if (Manager.ReadData("OPTIONS", "LOCAL_SERVER", ref sReturnData, sConfigFilePath, ref sStatusMsg) != 1)
                 {
                     roTools.LocalServerID = 0;
                 }
@@ -227,7 +227,7 @@ namespace WrenchoutLookAddIn
 
                 roTools.sToken = sToken;
                 string sVal = string.Empty;
-                roTools.GetDate(out sVal, out sStatusMsg);
+                roTools.GetDate(ref sVal, ref sStatusMsg);
 
             }
             catch
@@ -394,7 +394,7 @@ namespace WrenchoutLookAddIn
                 sQuery[0] = "*,SELECT DI.ORDER_ID ,DI.GENO_KEY ,DI.DOC_NO ,DC.CORR_ID AS MAIL_ID,DCT.GROUP_CORR_ID,DCT.GROUP_CAPTION"
                             + "  FROM DOC_INFO DI  LEFT OUTER JOIN DOC_CORRESPONDENCE DC ON DC.IDOC_ID =DI.IDOC_ID  LEFT OUTER JOIN DOC_CORRESPONDENCE_DET DCT ON DCT.CORR_ID "
                             + " =DC.CORR_ID  WHERE DI.IDOC_ID =" + iMailIdentifier + " ORDER BY DC.CORR_ID DESC";
-                iRetVal = oTools.GetData(oTools.Native, sQuery, out oDs, out sErr);
+                iRetVal = oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErr);
                 if (iRetVal == 1)
                 {
                     if (oDs != null && oDs.Tables.Count > 0 && oDs.Tables[0].Rows.Count > 0)
@@ -801,7 +801,7 @@ namespace WrenchoutLookAddIn
                         sErr = string.Empty;
                         int iRetVal = -1;
                         Writelog("Query : " + sQuery[0].ToString());
-                        iRetVal = oTools.GetData(oTools.Native, sQuery, out oDs, out sErr);
+                        iRetVal = oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErr);
                         if (iRetVal == 1)
                         {
                             if (oDs != null && oDs.Tables.Count > 0 && oDs.Tables[0].Rows.Count > 0)
@@ -869,7 +869,7 @@ namespace WrenchoutLookAddIn
 
                 sQuery[0] = "*,SELECT CORR_ID FROM DOC_CORRESPONDENCE WHERE IDOC_ID =" + iDOC_ID;
 
-                iRetVal = oTools.GetData(oTools.Native, sQuery, out oDs, out sErr);
+                iRetVal = oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErr);
                 if (iRetVal == 1)
                 {
                     if (oDs != null && oDs.Tables.Count > 0 && oDs.Tables[0].Rows.Count > 0)
@@ -908,7 +908,7 @@ namespace WrenchoutLookAddIn
 
                 sQuery[0] = "*,SELECT DEF_GENO_KEY_CORRES  FROM SYS_CONFIG";
 
-                iRetVal = oTools.GetData(oTools.Native, sQuery, out oDs, out sErr);
+                iRetVal = oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErr);
                 if (iRetVal == 1)
                 {
                     if (oDs != null && oDs.Tables.Count > 0 && oDs.Tables[0].Rows.Count > 0)
@@ -1075,7 +1075,7 @@ namespace WrenchoutLookAddIn
                             sErr = string.Empty;
                             int iRetVal = -1;
                             Writelog("Query : " + sQuery[0].ToString());
-                            iRetVal = oTools.GetData(oTools.Native, sQuery, out oDs, out sErr);
+                            iRetVal = oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErr);
                             if (iRetVal == 1)
                             {
                                 if (oDs != null && oDs.Tables.Count > 0 && oDs.Tables[0].Rows.Count > 0)
@@ -1150,7 +1150,7 @@ namespace WrenchoutLookAddIn
                 #region Code to find type document or task
                 sForDocTask[0] = "*,SELECT OBJECT_ID ,OBJECT_TYPE "
                                              + " FROM MAIL_BOX  WHERE MAIL_ID IN ( " + sMailID + ") AND OBJECT_TYPE IN (1,0)";
-                if (oTools.GetData(oTools.Native, sForDocTask, out oDsDocTask, out sErrorMessage) > 0)
+                if (oTools.GetData(oTools.Native, sForDocTask, ref oDsDocTask, ref sErrorMessage) > 0)
                 {
                     if (oDsDocTask != null && oDsDocTask.Tables.Count > 0 && oDsDocTask.Tables[0].Rows.Count > 0)
                     {
@@ -1178,7 +1178,7 @@ namespace WrenchoutLookAddIn
                     DataSet oDsObject = new DataSet();
                     sForDocTask[0] = "*,SELECT TASK_ID ,TASK_REVNO "
                                                  + " FROM WBS_DETAILS WHERE TASK_ID = " + (iForDocTaskID);
-                    if (oTools.GetData(oTools.Native, sForDocTask, out oDsTask, out sErrorMessage) > 0)
+                    if (oTools.GetData(oTools.Native, sForDocTask, ref oDsTask, ref sErrorMessage) > 0)
                     {
                         if (oDsTask != null && oDsTask.Tables.Count > 0 && oDsTask.Tables[0].Rows.Count > 0)
                         {
@@ -1190,7 +1190,7 @@ namespace WrenchoutLookAddIn
                                 {
                                     sForDocTask[0] = "*, SELECT WB.OBJECT_ID ,WB.REVISION_NO,DI.IDOC_ID ,DI.DOC_NO FROM WBS_OBJECTS WB LEFT OUTER JOIN "
                                                              + " DOC_INFO DI ON DI.IDOC_ID =WB.OBJECT_ID WHERE TASK_ID=" + iTaskId + " AND TASK_REV_NO =" + iRevisionNo + " AND OBJECT_TYPE =0";
-                                    if (oTools.GetData(oTools.Native, sForDocTask, out oDsObject, out sErrorMessage) > 0)
+                                    if (oTools.GetData(oTools.Native, sForDocTask, ref oDsObject, ref sErrorMessage) > 0)
                                     {
                                         if (oDsObject != null && oDsObject.Tables.Count > 0 && oDsObject.Tables[0].Rows.Count > 0)
                                         {
@@ -1242,7 +1242,7 @@ namespace WrenchoutLookAddIn
                         WriteLogFile("ClickTaskOrDocument : Before GetDocQuery()");
                         System.Data.DataSet oDsDoc = new DataSet();
                         sForDocTask[0] = GetDocQuery(iForDocTaskID);
-                        int iReturnValue = oTools.GetData(oTools.Native, sForDocTask, out oDsDoc, out sErrorMessage);
+                        int iReturnValue = oTools.GetData(oTools.Native, sForDocTask, ref oDsDoc, ref sErrorMessage);
                         if (iReturnValue > 0)
                         {
                             if (oDsDoc != null && oDsDoc.Tables.Count > 0 && oDsDoc.Tables[0].Rows.Count > 0)
@@ -1405,7 +1405,7 @@ namespace WrenchoutLookAddIn
             {
                 WriteLogFile("GetDocQuery : Enter GetDocQuery()");
                 scolumnCheck[0] = "*,SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME  ='DOC_INFO' AND COLUMN_NAME='INT_REV_NO'";
-                ireturn = oTools.GetData(oTools.Native, scolumnCheck, out oDsSet, out sErr);
+                ireturn = oTools.GetData(oTools.Native, scolumnCheck, ref oDsSet, ref sErr);
                 if (ireturn != -1 && oDsSet != null && oDsSet.Tables.Count > 0)
                 {
                     if (oDsSet.Tables[0].Rows.Count > 0)
@@ -1445,7 +1445,21 @@ namespace WrenchoutLookAddIn
             #endregion Variable declaration
             try
             {
-
+                sQuery[0] = "*,SELECT OBJECT_ID AS TRANS_ID FROM MAIL_BOX WHERE OBJECT_TYPE=" + (int)MenuItems.Transmittal + " AND MAIL_ID=" + iMailIdentifier;
+                if (oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErrorMessage) == -1)
+                {
+                    MessageBox.Show(sErrorMessage, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return bRetVal;
+                }
+                if (oDs.Tables[0].Rows.Count == 0)
+                {
+                    sQuery[0] = "*, SELECT TRANS_ID FROM TRANSMITTAL_MST WHERE TRANS_ID  = " + iMailIdentifier;
+                    oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErrorMessage);
+                }
+                if (oDs.Tables.Count > 0 && oDs.Tables[0].Rows.Count > 0)
+                    bRetVal = int.TryParse(oDs.Tables[0].Rows[0]["TRANS_ID"].ToString(), out iTransID);
+                else
+                    MessageBox.Show("This mail does not contain transmittal related object(s)", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
             catch (Exception ex)
@@ -1512,7 +1526,7 @@ namespace WrenchoutLookAddIn
             {
 
                 sQuery[0] = "*,SELECT WH.WBS_ID,WH.ORDER_ID FROM WBS_DETAILS WD INNER JOIN WBS_HEADER WH ON WD.WBS_ID=WH.WBS_ID WHERE WD.TASK_ID=" + itskid;
-                iRetVal = oTools.GetData(oTools.Native, sQuery, out oDs, out sErrorMessage);
+                iRetVal = oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErrorMessage);
                 if (iRetVal != -1 && oDs != null && oDs.Tables.Count > 0 && oDs.Tables[0].Rows.Count > 0)
                 {
                     iWBSID = int.Parse(oDs.Tables[0].Rows[0]["WBS_ID"].ToString());
@@ -1587,6 +1601,7 @@ namespace WrenchoutLookAddIn
                         break;
 
                     case "2":
+                    case "13":
                         ShowTrasmittal(iMailid);
                         break;
                 }

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
+using System.IO;
 using System.Windows.Forms;
 using Shared;
 
@@ -23,6 +24,13 @@ namespace Document
 
         Tools oTools = null;
 
+        public bool bCalledFromOutlookPlugin { get; set; }
+        public bool bIsIncoming { get; set; }
+
+        /// <summary>
+        /// The file of the document AssignDocumentProperties added: CLIENT_FILE_PATH, GENO_KEY, FILE_ID, ORIGINAL_F_NAME.
+        /// </summary>
+        public DataSet oDsFileCopy { get; private set; }
         public bool bCheckOutCancelled { get; set; }
         public bool bReplaceCancelled { get; set; }
         public int PromptToSend { get; set; }
@@ -102,6 +110,59 @@ namespace Document
         public bool IsDocLinkedToOtherObjects(int iDocID, ref string rsErr)
         {
             return Query("SELECT TASK_ID FROM WBS_OBJECTS WHERE OBJECT_TYPE = 0 AND OBJECT_ID = " + iDocID, ref rsErr).Rows.Count > 0;
+        }
+
+        /// <summary>
+        /// 1 when the login may add documents (USER_MSTR holds it), 0 when not, -1 on error.
+        /// </summary>
+        public int CheckCurrentUserHaveaddpermissionInanyOfGenealogy(string sLoginName, bool bCheckAll, out string rsErr)
+        {
+            rsErr = string.Empty;
+            try
+            {
+                return Query("SELECT LOGIN_NAME FROM USER_MSTR WHERE LOGIN_NAME = N'" + oTools.CompileSQL(sLoginName) + "'", ref rsErr).Rows.Count > 0 ? 1 : 0;
+            }
+            catch (Exception ex) { rsErr = ex.Message; return -1; }
+        }
+
+        #endregion
+
+        #region Adding documents
+
+        /// <summary>
+        /// Adds the file as a document under the genealogy: its stored file (FILE_INDEX), the document (DOC_INFO,
+        /// numbered from its id after the genealogy's level code, or sDocNo) and, from the Outlook plug-in, its
+        /// correspondence (DOC_CORRESPONDENCE, incoming 0 / outgoing 1). Gives the id; rsErr is empty on success.
+        /// </summary>
+        public int AssignDocumentProperties(int iGenoKey, ref int riDocID, string sDocNo, string sFilePath, Enumerators.AddFileType eFileType, DataSet oDsOutput, out string rsErr)
+        {
+            rsErr = string.Empty;
+            try
+            {
+                DataTable oGenealogy = Query("SELECT LEVEL_CODE FROM GENEALOGY WHERE GENO_KEY = " + iGenoKey, ref rsErr);
+                if (oGenealogy.Rows.Count == 0)
+                    throw new Exception("Genealogy " + iGenoKey + " does not exist.");
+                string sName = Path.GetFileName(sFilePath);
+                int iFileID = Convert.ToInt32(Query("INSERT INTO FILE_INDEX (ORIGINAL_F_NAME, FILE_SIZE) VALUES (N'" + oTools.CompileSQL(sName) + "', " + new FileInfo(sFilePath).Length + "); SELECT last_insert_rowid()", ref rsErr).Rows[0][0]);
+                string sVaultPath = iFileID + "_" + sName;
+                File.Copy(sFilePath, Path.Combine(oTools.FileStorePath, sVaultPath), true);
+                Query("UPDATE FILE_INDEX SET VAULT_PATH = N'" + oTools.CompileSQL(sVaultPath) + "' WHERE FILE_ID = " + iFileID, ref rsErr);
+                riDocID = Convert.ToInt32(Query("INSERT INTO DOC_INFO (DOC_DESCRIPTION, GENO_KEY, FILE_ID, FILE_TYPE, SHEET_NO, CREATED_BY, CREATED_ON) VALUES (N'"
+                    + oTools.CompileSQL(Path.GetFileNameWithoutExtension(sFilePath)) + "', " + iGenoKey + ", " + iFileID + ", N'" + oTools.CompileSQL(Path.GetExtension(sFilePath)) + "', 1, N'"
+                    + oTools.CompileSQL(oTools.LoginName) + "', GETDATE()); SELECT last_insert_rowid()", ref rsErr).Rows[0][0]);
+                string sNumber = string.IsNullOrEmpty(sDocNo) ? oGenealogy.Rows[0]["LEVEL_CODE"] + "-" + riDocID.ToString("0000") : sDocNo;
+                Query("UPDATE DOC_INFO SET DOC_NO = N'" + oTools.CompileSQL(sNumber) + "' WHERE IDOC_ID = " + riDocID, ref rsErr);
+                if (bCalledFromOutlookPlugin)
+                    Query("INSERT INTO DOC_CORRESPONDENCE (IDOC_ID, MAIL_DIRECTION) VALUES (" + riDocID + ", " + (bIsIncoming ? 0 : 1) + ")", ref rsErr);
+                oDsFileCopy = new DataSet();
+                DataTable oFile = oDsFileCopy.Tables.Add("FILE");
+                foreach (string sColumn in new string[] { "CLIENT_FILE_PATH", "GENO_KEY", "FILE_ID", "ORIGINAL_F_NAME" })
+                    oFile.Columns.Add(sColumn);
+                oFile.Rows.Add(sFilePath, iGenoKey, iFileID, sName);
+                rsErr = string.Empty;
+                return riDocID;
+            }
+            catch (Exception ex) { rsErr = ex.Message; return -1; }
         }
 
         #endregion

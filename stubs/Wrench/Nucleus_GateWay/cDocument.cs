@@ -40,6 +40,76 @@ namespace Nucleus_GateWay
             return NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
         }
 
+        /// <summary>
+        /// Points the file (a new FILE_INDEX row when iFileID is not one) at the uploaded file.
+        /// </summary>
+        public NucleusEnumerators.ReturnCode_Nucleus ManageFile(ref int riFileID, string sFileName, string sReference, string sSourcePath, int iFileSize, out string rsErr, string sExtension, NucleusEnumerators.Document.DocumentType eDocType, int iMode)
+        {
+            rsErr = string.Empty;
+            string sName = "N'" + oTools.CompileSQL(sFileName) + "'", sVaultPath = "N'" + oTools.CompileSQL(sReference) + "'";
+            DataSet oDs = new DataSet();
+            string sSql = riFileID > 0
+                ? "*,UPDATE FILE_INDEX SET ORIGINAL_F_NAME = " + sName + ", VAULT_PATH = " + sVaultPath + ", FILE_SIZE = " + iFileSize + " WHERE FILE_ID = " + riFileID + "; SELECT " + riFileID + " WHERE changes() > 0"
+                : "*,INSERT INTO FILE_INDEX (ORIGINAL_F_NAME, VAULT_PATH, FILE_SIZE) VALUES (" + sName + ", " + sVaultPath + ", " + iFileSize + "); SELECT last_insert_rowid()";
+            if (oTools.GetData(oTools.Native, new string[] { sSql }, ref oDs, ref rsErr) != 1)
+                return NucleusEnumerators.ReturnCode_Nucleus.Fail;
+            if (oDs.Tables[0].Rows.Count == 0)
+            {
+                rsErr = "File " + riFileID + " does not exist.";
+                return NucleusEnumerators.ReturnCode_Nucleus.Fail;
+            }
+            riFileID = Convert.ToInt32(oDs.Tables[0].Rows[0][0]);
+            return NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
+        }
+
+        public NucleusEnumerators.ReturnCode_Nucleus GetSchemaReplace(ref DataSet roDs, out string rsErr)
+        {
+            rsErr = string.Empty;
+            roDs = new DataSet();
+            roDs.Tables.Add(NewTable("INPUT_MAIN", "PROCESS_ID", "FILE_ID", "TEMP_FILE_URL", "ORIGINAL_F_NAME", "FILE_TYPE", "SOURCE_LOCATION"));
+            return NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
+        }
+
+        /// <summary>
+        /// Each file's stored content becomes the uploaded one (TEMP_FILE_URL).
+        /// </summary>
+        public NucleusEnumerators.ReturnCode_Nucleus Replace(ref DataSet roDs, out string rsErr)
+        {
+            rsErr = string.Empty;
+            foreach (DataRow oRow in roDs.Tables["INPUT_MAIN"].Rows)
+            {
+                DataSet oDs = new DataSet();
+                if (oTools.GetData(oTools.Native, new string[] { "*,UPDATE FILE_INDEX SET VAULT_PATH = N'" + oTools.CompileSQL(oRow["TEMP_FILE_URL"].ToString()) + "', ORIGINAL_F_NAME = N'" + oTools.CompileSQL(oRow["ORIGINAL_F_NAME"].ToString()) + "' WHERE FILE_ID = " + Convert.ToInt32(oRow["FILE_ID"]) }, ref oDs, ref rsErr) != 1)
+                    return NucleusEnumerators.ReturnCode_Nucleus.Fail;
+            }
+            return NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
+        }
+
+        public NucleusEnumerators.ReturnCode_Nucleus GetSchemaLinkCorrespondence(out DataSet roDs, out string rsErr)
+        {
+            rsErr = string.Empty;
+            roDs = new DataSet();
+            roDs.Tables.Add(NewTable("INPUT_MAIN", "PROCESS_ID", "REPLY_CORR_ID", "PARENT_CORR_ID"));
+            return NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
+        }
+
+        /// <summary>
+        /// Makes each reply correspondence a reply to its parent, in the parent's group.
+        /// </summary>
+        public NucleusEnumerators.ReturnCode_Nucleus LinkCorrespondence(ref DataSet roDs, out string rsErr)
+        {
+            rsErr = string.Empty;
+            foreach (DataRow oRow in roDs.Tables["INPUT_MAIN"].Rows)
+            {
+                int iReply = Convert.ToInt32(oRow["REPLY_CORR_ID"]), iParent = Convert.ToInt32(oRow["PARENT_CORR_ID"]);
+                DataSet oDs = new DataSet();
+                if (oTools.GetData(oTools.Native, new string[] { "*,UPDATE DOC_CORRESPONDENCE SET PARENT_CORR_ID = " + iParent + " WHERE CORR_ID = " + iReply
+                    + "; INSERT INTO DOC_CORRESPONDENCE_DET (CORR_ID, GROUP_CORR_ID, GROUP_CAPTION) SELECT " + iReply + ", GROUP_CORR_ID, GROUP_CAPTION FROM DOC_CORRESPONDENCE_DET WHERE CORR_ID = " + iParent }, ref oDs, ref rsErr) != 1)
+                    return NucleusEnumerators.ReturnCode_Nucleus.Fail;
+            }
+            return NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
+        }
+
         static DataTable NewTable(string sName, params string[] saColumns)
         {
             DataTable oTable = new DataTable(sName);

@@ -107,8 +107,7 @@ namespace Shared
             {
                 if (oConnection == null)
                     Initilise();
-                if (roDs == null)
-                    roDs = new DataSet();
+                roDs = new DataSet();
                 foreach (string sCommand in saCommands)
                 {
                     DataTable oTable = new DataTable("Table" + (roDs.Tables.Count == 0 ? "" : roDs.Tables.Count.ToString()));

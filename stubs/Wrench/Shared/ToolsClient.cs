@@ -17,6 +17,17 @@ namespace Shared
         public bool LoginSuccessStatus { get; set; }
         public bool bShowAttachments { get; set; }
         public int IntegrateWrenchDrive { get; set; }
+        public int ShowUploadManager { get; set; }
+
+        /// <summary>
+        /// "SUCCESS" once the add-document window has added its document.
+        /// </summary>
+        public string DOC_OPERATION { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The genealogy tree the client has loaded.
+        /// </summary>
+        public static DataSet oDsGenealogy = new DataSet();
 
         #endregion
 
@@ -31,6 +42,27 @@ namespace Shared
         public void RaiseOpenProject(ToolsProjectArgs oProjectArg)
         {
             if (oOpenProject != null) oOpenProject(this, oProjectArg);
+        }
+
+        public delegate void Revise_Documents(object sender, DCRArgs oArgs);
+        public delegate void Fasttrack_Documents(object sender, DCRArgs oArgs);
+        public event Revise_Documents ReviseDocuments;
+        public event Fasttrack_Documents FastTrackDocuments;
+
+        /// <summary>
+        /// Raises ReviseDocuments the way the framework does when the user revises documents.
+        /// </summary>
+        public void RaiseReviseDocuments(DCRArgs oArgs)
+        {
+            if (ReviseDocuments != null) ReviseDocuments(this, oArgs);
+        }
+
+        /// <summary>
+        /// Raises FastTrackDocuments the way the framework does when the user fast-tracks documents.
+        /// </summary>
+        public void RaiseFastTrackDocuments(DCRArgs oArgs)
+        {
+            if (FastTrackDocuments != null) FastTrackDocuments(this, oArgs);
         }
 
         #endregion
@@ -76,6 +108,35 @@ namespace Shared
         }
 
         /// <summary>
+        /// One value of one column from the table named (the first row matching the condition).
+        /// </summary>
+        public int GetFieldValue(string sColumn, string sTable, string sWhere, out int riValue, out string rsErr)
+        {
+            DataSet oDs = new DataSet();
+            riValue = -1;
+            rsErr = string.Empty;
+            if (GetData(Native, new string[] { "*,SELECT " + sColumn + " FROM " + sTable + (sWhere.Length > 0 ? " WHERE " + sWhere : "") }, ref oDs, ref rsErr) != 1)
+                return -1;
+            if (oDs.Tables[0].Rows.Count == 0 || !int.TryParse(oDs.Tables[0].Rows[0][0].ToString(), out riValue))
+                return 0;
+            return 1;
+        }
+
+        /// <summary>
+        /// Ends the session on the server and forgets the login.
+        /// </summary>
+        public int LogOut(ref string rsErr)
+        {
+            Tools oTools = this;
+            if (new Nucleus_GateWay.cAccessControl(ref oTools).Logout(sToken, ref rsErr) != NucleusEnumerators.ReturnCode_Nucleus.SUCCESS)
+                return -1;
+            LoginName = string.Empty;
+            sLogin_ID = string.Empty;
+            sToken = string.Empty;
+            return 1;
+        }
+
+        /// <summary>
         /// The client reads its control and display texts; the stand-in has none to read.
         /// </summary>
         public int ReadAndPopulateControlData()
@@ -116,6 +177,15 @@ namespace Shared
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// The documents (IDOC_ID) the framework asks to revise or fast-track.
+    /// </summary>
+    public class DCRArgs : EventArgs
+    {
+        public DataTable voDtObjects { get; set; }
+        public int viCalledFrom { get; set; }
     }
 
     /// <summary>

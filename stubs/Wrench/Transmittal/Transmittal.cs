@@ -9,6 +9,7 @@ namespace Transmittal
     {
         public bool IsCreateFrom { get; set; }
         public int iCalledDirectly { get; set; }
+        public bool bCalledFromOutlook { get; set; }
         public bool BRfrshWSByTransRelease { get; set; }
         public bool BIsFrmWS { get; set; }
         public string SOrderIdFrmWs { get; set; }

@@ -8,7 +8,7 @@ namespace WorkBreakdown
 {
     public class frmTaskDetails : WrenchWindow
     {
-        public enum OperationMode { eApproval = 0, eValidator = 1 }
+        public enum OperationMode { eApproval = 0, eValidator = 1, ViewObject = 2, EDIT = 3 }
 
         int iTaskID = 0;
         public int iTask_ID { get { return iTaskID; } set { iTaskID = value; ShowIds("Task ID", value); } }
@@ -17,6 +17,15 @@ namespace WorkBreakdown
         public bool bCalledFromTask { get; set; }
         public bool CallForWfDetals { get; set; }
         public OperationMode eOperationMode { get; set; }
+        public int IWBS_ID { get; set; }
+        public int ITask_ID { get { return iTask_ID; } set { iTask_ID = value; } }
+        public int ISlNo { get; set; }
+        public int iOrder_ID { get; set; }
+        public int iSummaryTask { get; set; }
+        public int iTasklevel { get; set; }
+        public int iIsForDocument { get; set; }
+        public bool bMultipleUpdate { get; set; }
+        public bool bCalledFromOutlook { get; set; }
 
         public frmTaskDetails(ref Tools roTools) : base(ref roTools, "Task Details")
         {

@@ -407,7 +407,7 @@ namespace WrenchoutLookAddIn
 
                 Document.DocumentTools Document_Tools = new Document.DocumentTools(ref oTools);
 
-                if (Document_Tools.CheckCurrentUserHaveaddpermissionInanyOfGenealogy(oTools.LoginName.ToString(), false, ref sPermission) == 1)
+                if (Document_Tools.CheckCurrentUserHaveaddpermissionInanyOfGenealogy(oTools.LoginName.ToString(), false, out sPermission) == 1)
                 {
                     oAddDocument = new Document.frmAddDocument(ref oTools, sFileName, enFileType);
                     oAddDocument.ShowDialog();
