@@ -91,7 +91,7 @@ namespace WrenchoutLookAddIn.Tests
             TestServer.Query(oTools, "UPDATE USER_MSTR SET OS_USER_NAME = '" + Environment.UserName + "' WHERE LOGIN_NAME = 'jsmith'");
             string sLoginName = string.Empty;
 
-            Assert.Equal(WBizLogics.CEnumerator.ReturnCode.Success, oConnection.Login(ref sLoginName));
+            Assert.Equal(CEnumerator.ReturnCode.Success, oConnection.Login(ref sLoginName));
             Assert.Equal("jsmith", sLoginName);
             Assert.Equal(1, oTools.AuthenticationType);
         }
@@ -105,7 +105,7 @@ namespace WrenchoutLookAddIn.Tests
             string sLoginName = string.Empty;
             Ui.WhenShown<Utilities.frmLogin>(f => Ui.Field<Button>(f, "btnExit").PerformClick());
 
-            Assert.Equal(WBizLogics.CEnumerator.ReturnCode.Failure, oConnection.Login(ref sLoginName));
+            Assert.Equal(CEnumerator.ReturnCode.Failure, oConnection.Login(ref sLoginName));
             Assert.Equal(2, oTools.AuthenticationType);
         }
 

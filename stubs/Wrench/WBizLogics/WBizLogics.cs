@@ -14,11 +14,6 @@ namespace WBizLogics
         public enum Status { NO = 0, YES = 1 }
     }
 
-    public class CEnumerator
-    {
-        public enum ReturnCode { Failure = -1, Success = 1 }
-    }
-
     public class CAccessGateway
     {
         /// <summary>
