@@ -52,6 +52,18 @@ namespace WrenchoutLookAddIn.Tests
             return oTools;
         }
 
+        /// <summary>
+        /// Connects and logs in as admin, as Outlook's module hands the objects on between clicks.
+        /// </summary>
+        public static Tools LoggedIn(out cWrenchConnection oConnection)
+        {
+            Tools oTools = Connect(out oConnection);
+            string sErr = string.Empty;
+            if (new Utilities.frmLogin(ref oTools).Login("", "wrench", "admin", ref sErr) != 1)
+                throw new Exception(sErr);
+            return oTools;
+        }
+
         public static DataTable Query(Tools oTools, string sSql)
         {
             DataSet oDs = new DataSet();

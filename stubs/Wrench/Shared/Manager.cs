@@ -1,6 +1,7 @@
 // Stand-in for the Wrench Enterprise client's Shared.Manager: reads the client's XML configuration file
 // (WrenchConfig.xml: <WrenchConfig><SECTION><KEY>value</KEY></SECTION></WrenchConfig>).
 using System;
+using System.IO;
 using System.Xml;
 
 namespace Shared
@@ -15,7 +16,8 @@ namespace Shared
             try
             {
                 XmlDocument oDoc = new XmlDocument();
-                oDoc.Load(sPath);
+                using (FileStream oStream = File.OpenRead(sPath))
+                    oDoc.Load(oStream);
                 XmlNode oNode = oDoc.DocumentElement.SelectSingleNode(sSection + "/" + sKey);
                 if (oNode == null)
                 {
