@@ -18,8 +18,8 @@ namespace Document
         private NavBarGroup navItemTaskProperties = new NavBarGroup();
         private NavBarGroup navBarGroupRoutingOptions = new NavBarGroup();
         private NavBarGroup navBarGroup2 = new NavBarGroup();
-        private ToolStripButton tbnAddtoWrench = new ToolStripButton("Add to Wrench") { Enabled = false };
-        private ToolStripButton tbnUpdateCustom = new ToolStripButton("Update Custom") { Enabled = false };
+        private ToolStripButton tbnAddtoWrench = new ToolStripButton("Add to Wrench") { Enabled = false, DisplayStyle = ToolStripItemDisplayStyle.Text };
+        private ToolStripButton tbnUpdateCustom = new ToolStripButton("Update Custom") { Enabled = false, DisplayStyle = ToolStripItemDisplayStyle.Text };
         private DataGridView dgvDocuments = new DataGridView();
 
         public CEnum.MultipleDocumentAccessMode AccessMode { get; set; }
@@ -47,6 +47,7 @@ namespace Document
                 "REPLAY_RECEIPT_DATE", "REPLY_EXPECTED_FROM_USER_NAME", "TOBEREPLY_BY_USER_NAME", "DOCUMENT_TYPE", "IS_FROM_PROJECT", "IS_LCS",
                 "PRO_INI", "IS_CUST_FAIL", "IS_GENO_CHECK", "DOC_NO_RESERVED", "CLIENT_DOC_RESERVED", "VENDOR_DOC_RESERVED", "APR_REQ_CODE_RESERVED" })
                 oDocuments.Columns.Add(sColumn, sColumn == "SRLNO" ? typeof(int) : typeof(object));
+            ClientSize = new System.Drawing.Size(800, 300);
             lblDetails.Dock = DockStyle.Top;
             ToolStrip oToolStrip = new ToolStrip(tbnAddtoWrench, tbnUpdateCustom);
             dgvDocuments.Dock = DockStyle.Fill;

@@ -10,6 +10,8 @@ namespace Utilities
     public class frmLogin : Form
     {
         Tools oTools = null;
+        private Label lblLoginName = new Label();
+        private Label lblPassword = new Label();
         private TextBox txtLoginName = new TextBox();
         private TextBox txtPassword = new TextBox();
         private Label lblMessage = new Label();
@@ -26,17 +28,22 @@ namespace Utilities
             oTools = roTools;
             Text = "Login";
             ClientSize = new System.Drawing.Size(300, 150);
-            txtLoginName.SetBounds(10, 10, 280, 20);
-            txtPassword.SetBounds(10, 40, 280, 20);
+            lblLoginName.Text = "Login name";
+            lblPassword.Text = "Password";
+            lblLoginName.SetBounds(10, 13, 80, 20);
+            lblPassword.SetBounds(10, 43, 80, 20);
+            txtLoginName.SetBounds(90, 10, 200, 20);
+            txtPassword.SetBounds(90, 40, 200, 20);
             txtPassword.PasswordChar = '*';
             lblMessage.SetBounds(10, 70, 280, 40);
             btnLogin.SetBounds(130, 115, 75, 25);
             btnExit.SetBounds(215, 115, 75, 25);
-            btnLogin.Image = new System.Drawing.Bitmap(16, 16);
+            btnLogin.Text = "Login";
+            btnExit.Text = "Exit";
             btnLogin.Click += btnLogin_Click;
             btnExit.Click += (s, e) => Close();
             AcceptButton = btnLogin;
-            Controls.AddRange(new Control[] { txtLoginName, txtPassword, lblMessage, btnLogin, btnExit });
+            Controls.AddRange(new Control[] { lblLoginName, lblPassword, txtLoginName, txtPassword, lblMessage, btnLogin, btnExit });
         }
 
         private void btnLogin_Click(object sender, EventArgs e)
