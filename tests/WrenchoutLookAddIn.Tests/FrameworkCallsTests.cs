@@ -192,6 +192,24 @@ namespace WrenchoutLookAddIn.Tests
         }
 
         [Fact]
+        public void AddAssociatedDocument_adds_the_comment_document_and_associates_it()
+        {
+            string sComment = Path.Combine(TestServer.NewFolder(), "Comments.txt"), sFilePath = string.Empty, sErr = string.Empty;
+            File.WriteAllText(sComment, "comments");
+            DataSet oDsPassed = new DataSet();
+            oDsPassed.Tables.Add().Columns.AddRange(new[] { new DataColumn("GENO_KEY"), new DataColumn("IDOC_ID"), new DataColumn("DOC_NO") });
+            oDsPassed.Tables[0].Rows.Add(10, 101, "DOC-0101");
+            Ui.WhenShown<Document.frmAddDocument>(f => { f.FilePath = sComment; Ui.Field<Button>(f, "btnAdd").PerformClick(); });
+
+            Assert.Equal(1, oShow.AddAssociatedDocument(ref oDsPassed, 101, 1, ref sFilePath, ref sErr));
+
+            Assert.Equal(sComment, sFilePath);
+            DataRow oAssociation = TestServer.Query(oTools, "SELECT * FROM DOC_ASSOCIATION WHERE IDOC_ID = 101").Rows.Cast<DataRow>().Single();
+            Assert.Equal("Comments.txt", TestServer.Query(oTools, "SELECT ORIGINAL_F_NAME FROM FILE_INDEX WHERE FILE_ID = " + oAssociation["FILE_ID"]).Rows[0][0]);
+            Assert.Equal("Comments", oAssociation["DESCRIPTION"]);
+        }
+
+        [Fact]
         public void DelinkDocument_removes_the_link()
         {
             string sErr = string.Empty;

@@ -65,7 +65,7 @@ namespace Document
             try
             {
                 roDs = new DataSet();
-                roDs.Tables.Add(Query("SELECT DI.*, FI.ORIGINAL_F_NAME, FI.VAULT_PATH FROM DOC_INFO DI LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.IDOC_ID = " + iDocID, ref rsErr).Copy());
+                roDs.Tables.Add(Query("SELECT DI.*, FI.ORIGINAL_F_NAME, FI.VAULT_PATH, FI.SOURCE_LOCATION FROM DOC_INFO DI LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.IDOC_ID = " + iDocID, ref rsErr).Copy());
                 return 1;
             }
             catch (Exception ex) { rsErr = ex.Message; return -1; }
@@ -143,7 +143,7 @@ namespace Document
                 if (oGenealogy.Rows.Count == 0)
                     throw new Exception("Genealogy " + iGenoKey + " does not exist.");
                 string sName = Path.GetFileName(sFilePath);
-                int iFileID = Convert.ToInt32(Query("INSERT INTO FILE_INDEX (ORIGINAL_F_NAME, FILE_SIZE) VALUES (N'" + oTools.CompileSQL(sName) + "', " + new FileInfo(sFilePath).Length + "); SELECT last_insert_rowid()", ref rsErr).Rows[0][0]);
+                int iFileID = Convert.ToInt32(Query("INSERT INTO FILE_INDEX (ORIGINAL_F_NAME, FILE_SIZE, SOURCE_LOCATION) VALUES (N'" + oTools.CompileSQL(sName) + "', " + new FileInfo(sFilePath).Length + ", N'" + oTools.CompileSQL(sFilePath) + "'); SELECT last_insert_rowid()", ref rsErr).Rows[0][0]);
                 string sVaultPath = iFileID + "_" + sName;
                 File.Copy(sFilePath, Path.Combine(oTools.FileStorePath, sVaultPath), true);
                 Query("UPDATE FILE_INDEX SET VAULT_PATH = N'" + oTools.CompileSQL(sVaultPath) + "' WHERE FILE_ID = " + iFileID, ref rsErr);
@@ -270,8 +270,40 @@ namespace Document
         public int AddReference(DataSet oDsDocSelected, ReferenceAddType eType, ref bool rbReferenceAdded, ref string rsErr) { rbReferenceAdded = true; return 1; }
         public void ReferenceDocumentOperations(ref DataSet roDsRefDetails, int iOperation, ref string rsErr, bool bReferenceDocOperation) { }
         public int ViewSpecter(int iDocID, int iRev, ref string rsErr) { return 1; }
-        public int CreateDocAssoAddTemplate(ref DataSet roDs, ref string rsErr) { return 1; }
-        public int Addin_Doc_Asso(DataSet oDs, ref int riDocID, ref string rsErr) { return 1; }
+
+        #endregion
+
+        #region Associated documents
+
+        /// <summary>
+        /// The input of Addin_Doc_Asso: the associated document to add and the document it belongs to.
+        /// </summary>
+        public int CreateDocAssoAddTemplate(ref DataSet roDs, ref string rsErr)
+        {
+            roDs = new DataSet();
+            DataTable oTemplate = roDs.Tables.Add("DOC_ASSO");
+            foreach (string sColumn in new string[] { "GENO_KEY", "ORDER_ID", "ORDER_NO", "CLIENT_REF_NO", "PARENT_DOC_ID", "PARENT_DOC_NO", "ATTACHMENT_COUNT", "ASSO_DOC_NO", "ASSO_DOC_DESC", "ASSOCATION_TYPE" })
+                oTemplate.Columns.Add(sColumn);
+            return 1;
+        }
+
+        /// <summary>
+        /// Adds the associated document through the add window, under the template's genealogy; gives its id.
+        /// </summary>
+        public int Addin_Doc_Asso(DataSet oDs, ref int riDocID, ref string rsErr)
+        {
+            DataRow oRow = oDs.Tables[0].Rows[0];
+            using (frmAddDocument oAdd = new frmAddDocument(ref oTools))
+            {
+                oAdd.DocGenKey = Convert.ToInt32(oRow["GENO_KEY"]);
+                oAdd.ParentDocId = Convert.ToInt32(oRow["PARENT_DOC_ID"]);
+                oAdd.ShowDialog();
+                if (oTools.DOC_OPERATION != "SUCCESS")
+                    return -1;
+                riDocID = oAdd.DocumentID;
+            }
+            return (int)NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
+        }
 
         #endregion
     }

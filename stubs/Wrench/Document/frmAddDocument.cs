@@ -11,11 +11,12 @@ namespace Document
 {
     public class frmAddDocument : WrenchWindow
     {
+        private TextBox txtFile = new TextBox();
         private ComboBox cboGenealogy = new ComboBox();
         private Button btnAdd = new Button();
         private Button btnCancel = new Button();
 
-        public string FilePath { get; set; }
+        public string FilePath { get { return txtFile.Text; } set { txtFile.Text = value; } }
         public int OrderID { get; set; }
         public int CalledForCorrespondence { get; set; }
         public int CalledForOrder { get; set; }
@@ -35,13 +36,13 @@ namespace Document
             oTools.DOC_OPERATION = string.Empty;
             lblDetails.Dock = DockStyle.Top;
             cboGenealogy.DropDownStyle = ComboBoxStyle.DropDownList;
-            cboGenealogy.Dock = DockStyle.Top;
+            cboGenealogy.Dock = txtFile.Dock = DockStyle.Top;
             btnAdd.Text = "Add";
             btnCancel.Text = "Cancel";
             btnAdd.Dock = btnCancel.Dock = DockStyle.Bottom;
             btnAdd.Click += btnAdd_Click;
             btnCancel.Click += (s, e) => Close();
-            Controls.AddRange(new Control[] { cboGenealogy, btnAdd, btnCancel });
+            Controls.AddRange(new Control[] { cboGenealogy, txtFile, btnAdd, btnCancel });
             DataSet oDs = new DataSet();
             string sErr = string.Empty;
             if (oTools.GetData(oTools.Native, new string[] { "*,SELECT GENO_KEY, GENEALOGY_STRING FROM GENEALOGY WHERE OBJECT = 0" }, ref oDs, ref sErr) == 1)
