@@ -120,6 +120,7 @@ namespace WrenchoutLookAddIn.Tests
             Assert.Equal(1, oLibrary.GetGeneologyList(1, 0, ref oDs, ref lMessages));
             Assert.Equal(2, oDs.Tables[0].Rows.Count);
 
+            Assert.Equal(CEnumerator.ReturnCode.Success, oLibrary.UpdateLastAccess());
             Assert.Equal(1, oLibrary.GetUserInformations(ref oDs, ref lMessages));
             Assert.Equal("John Smith", oDs.Tables[0].Rows[0]["USER_NAME"]);
 
