@@ -42,19 +42,11 @@ namespace Document
 
         #region Server look-ups
 
-        DataTable Query(string sSql, ref string rsErr)
-        {
-            DataSet oDs = new DataSet();
-            if (oTools.GetData(oTools.Native, new string[] { "*," + sSql }, ref oDs, ref rsErr) != 1)
-                throw new Exception(rsErr);
-            return oDs.Tables[0];
-        }
-
         public int IsDocumentExists(int iDocID, ref bool rbExists, ref string rsErr)
         {
             try
             {
-                rbExists = Query("SELECT IDOC_ID FROM DOC_INFO WHERE IDOC_ID = " + iDocID, ref rsErr).Rows.Count > 0;
+                rbExists = oTools.Query("SELECT IDOC_ID FROM DOC_INFO WHERE IDOC_ID = " + iDocID, ref rsErr).Rows.Count > 0;
                 return 1;
             }
             catch (Exception ex) { rsErr = ex.Message; return -1; }
@@ -65,7 +57,7 @@ namespace Document
             try
             {
                 roDs = new DataSet();
-                roDs.Tables.Add(Query("SELECT DI.*, FI.ORIGINAL_F_NAME, FI.VAULT_PATH, FI.SOURCE_LOCATION FROM DOC_INFO DI LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.IDOC_ID = " + iDocID, ref rsErr).Copy());
+                roDs.Tables.Add(oTools.Query("SELECT DI.*, FI.ORIGINAL_F_NAME, FI.VAULT_PATH, FI.SOURCE_LOCATION FROM DOC_INFO DI LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.IDOC_ID = " + iDocID, ref rsErr).Copy());
                 return 1;
             }
             catch (Exception ex) { rsErr = ex.Message; return -1; }
@@ -79,7 +71,7 @@ namespace Document
             try
             {
                 roDsDetails = new DataSet();
-                roDsDetails.Tables.Add(Query("SELECT DI.*, FI.ORIGINAL_F_NAME FROM DOC_INFO DI LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.IDOC_ID IN (" + string.Join(",", lIds) + ")", ref rsErr).Copy());
+                roDsDetails.Tables.Add(oTools.Query("SELECT DI.*, FI.ORIGINAL_F_NAME FROM DOC_INFO DI LEFT JOIN FILE_INDEX FI ON FI.FILE_ID = DI.FILE_ID WHERE DI.IDOC_ID IN (" + string.Join(",", lIds) + ")", ref rsErr).Copy());
                 riRet = 1;
             }
             catch (Exception ex) { rsErr = ex.Message; riRet = -1; }
@@ -90,7 +82,7 @@ namespace Document
         {
             try
             {
-                DataTable oTable = Query("SELECT DOC_STATUS FROM DOC_INFO WHERE IDOC_ID = " + iDocID, ref rsErr);
+                DataTable oTable = oTools.Query("SELECT DOC_STATUS FROM DOC_INFO WHERE IDOC_ID = " + iDocID, ref rsErr);
                 if (oTable.Rows.Count == 0)
                     throw new Exception("Document " + iDocID + " does not exist.");
                 return Convert.ToInt32(oTable.Rows[0]["DOC_STATUS"]);
@@ -102,14 +94,14 @@ namespace Document
         {
             try
             {
-                return Query("SELECT TRANS_ID FROM TRANS_DOC_DET WHERE IDOC_ID = " + iDocID, ref rsErr).Rows.Count > 0 ? 1 : 0;
+                return oTools.Query("SELECT TRANS_ID FROM TRANS_DOC_DET WHERE IDOC_ID = " + iDocID, ref rsErr).Rows.Count > 0 ? 1 : 0;
             }
             catch (Exception ex) { rsErr = ex.Message; return -1; }
         }
 
         public bool IsDocLinkedToOtherObjects(int iDocID, ref string rsErr)
         {
-            return Query("SELECT TASK_ID FROM WBS_OBJECTS WHERE OBJECT_TYPE = 0 AND OBJECT_ID = " + iDocID, ref rsErr).Rows.Count > 0;
+            return oTools.Query("SELECT TASK_ID FROM WBS_OBJECTS WHERE OBJECT_TYPE = 0 AND OBJECT_ID = " + iDocID, ref rsErr).Rows.Count > 0;
         }
 
         /// <summary>
@@ -120,7 +112,7 @@ namespace Document
             rsErr = string.Empty;
             try
             {
-                return Query("SELECT LOGIN_NAME FROM USER_MSTR WHERE LOGIN_NAME = N'" + oTools.CompileSQL(sLoginName) + "'", ref rsErr).Rows.Count > 0 ? 1 : 0;
+                return oTools.Query("SELECT LOGIN_NAME FROM USER_MSTR WHERE LOGIN_NAME = N'" + oTools.CompileSQL(sLoginName) + "'", ref rsErr).Rows.Count > 0 ? 1 : 0;
             }
             catch (Exception ex) { rsErr = ex.Message; return -1; }
         }
@@ -139,21 +131,21 @@ namespace Document
             rsErr = string.Empty;
             try
             {
-                DataTable oGenealogy = Query("SELECT LEVEL_CODE FROM GENEALOGY WHERE GENO_KEY = " + iGenoKey, ref rsErr);
+                DataTable oGenealogy = oTools.Query("SELECT LEVEL_CODE FROM GENEALOGY WHERE GENO_KEY = " + iGenoKey, ref rsErr);
                 if (oGenealogy.Rows.Count == 0)
                     throw new Exception("Genealogy " + iGenoKey + " does not exist.");
                 string sName = Path.GetFileName(sFilePath);
-                int iFileID = Convert.ToInt32(Query("INSERT INTO FILE_INDEX (ORIGINAL_F_NAME, FILE_SIZE, SOURCE_LOCATION) VALUES (N'" + oTools.CompileSQL(sName) + "', " + new FileInfo(sFilePath).Length + ", N'" + oTools.CompileSQL(sFilePath) + "'); SELECT last_insert_rowid()", ref rsErr).Rows[0][0]);
+                int iFileID = Convert.ToInt32(oTools.Query("INSERT INTO FILE_INDEX (ORIGINAL_F_NAME, FILE_SIZE, SOURCE_LOCATION) VALUES (N'" + oTools.CompileSQL(sName) + "', " + new FileInfo(sFilePath).Length + ", N'" + oTools.CompileSQL(sFilePath) + "'); SELECT last_insert_rowid()", ref rsErr).Rows[0][0]);
                 string sVaultPath = iFileID + "_" + sName;
                 File.Copy(sFilePath, Path.Combine(oTools.FileStorePath, sVaultPath), true);
-                Query("UPDATE FILE_INDEX SET VAULT_PATH = N'" + oTools.CompileSQL(sVaultPath) + "' WHERE FILE_ID = " + iFileID, ref rsErr);
-                riDocID = Convert.ToInt32(Query("INSERT INTO DOC_INFO (DOC_DESCRIPTION, GENO_KEY, FILE_ID, FILE_TYPE, SHEET_NO, CREATED_BY, CREATED_ON) VALUES (N'"
+                oTools.Query("UPDATE FILE_INDEX SET VAULT_PATH = N'" + oTools.CompileSQL(sVaultPath) + "' WHERE FILE_ID = " + iFileID, ref rsErr);
+                riDocID = Convert.ToInt32(oTools.Query("INSERT INTO DOC_INFO (DOC_DESCRIPTION, GENO_KEY, FILE_ID, FILE_TYPE, SHEET_NO, CREATED_BY, CREATED_ON) VALUES (N'"
                     + oTools.CompileSQL(Path.GetFileNameWithoutExtension(sFilePath)) + "', " + iGenoKey + ", " + iFileID + ", N'" + oTools.CompileSQL(Path.GetExtension(sFilePath)) + "', 1, N'"
                     + oTools.CompileSQL(oTools.LoginName) + "', GETDATE()); SELECT last_insert_rowid()", ref rsErr).Rows[0][0]);
                 string sNumber = string.IsNullOrEmpty(sDocNo) ? oGenealogy.Rows[0]["LEVEL_CODE"] + "-" + riDocID.ToString("0000") : sDocNo;
-                Query("UPDATE DOC_INFO SET DOC_NO = N'" + oTools.CompileSQL(sNumber) + "' WHERE IDOC_ID = " + riDocID, ref rsErr);
+                oTools.Query("UPDATE DOC_INFO SET DOC_NO = N'" + oTools.CompileSQL(sNumber) + "' WHERE IDOC_ID = " + riDocID, ref rsErr);
                 if (bCalledFromOutlookPlugin)
-                    Query("INSERT INTO DOC_CORRESPONDENCE (IDOC_ID, MAIL_DIRECTION) VALUES (" + riDocID + ", " + (bIsIncoming ? 0 : 1) + ")", ref rsErr);
+                    oTools.Query("INSERT INTO DOC_CORRESPONDENCE (IDOC_ID, MAIL_DIRECTION) VALUES (" + riDocID + ", " + (bIsIncoming ? 0 : 1) + ")", ref rsErr);
                 oDsFileCopy = new DataSet();
                 DataTable oFile = oDsFileCopy.Tables.Add("FILE");
                 foreach (string sColumn in new string[] { "CLIENT_FILE_PATH", "GENO_KEY", "FILE_ID", "ORIGINAL_F_NAME" })
@@ -176,7 +168,7 @@ namespace Document
         {
             try
             {
-                DataTable oTable = Query("SELECT IFNULL(COUT_BY,'') AS COUT_BY FROM DOC_INFO WHERE IDOC_ID = " + iDocID, ref rsErr);
+                DataTable oTable = oTools.Query("SELECT IFNULL(COUT_BY,'') AS COUT_BY FROM DOC_INFO WHERE IDOC_ID = " + iDocID, ref rsErr);
                 if (oTable.Rows.Count == 0)
                     throw new Exception("Document " + iDocID + " does not exist.");
                 string sOutBy = oTable.Rows[0]["COUT_BY"].ToString();
@@ -184,7 +176,7 @@ namespace Document
                     return Checkout(iDocID, ref roDs, ref rsErr);
                 if (!sOutBy.Equals(oTools.LoginName, StringComparison.OrdinalIgnoreCase))
                     throw new Exception("The document is checked out by " + sOutBy + ".");
-                Query("UPDATE DOC_INFO SET COUT_BY = NULL, COUT_ON = NULL WHERE IDOC_ID = " + iDocID, ref rsErr);
+                oTools.Query("UPDATE DOC_INFO SET COUT_BY = NULL, COUT_ON = NULL WHERE IDOC_ID = " + iDocID, ref rsErr);
                 return Get_DocumentDetails(iDocID, ref roDs, ref rsErr);
             }
             catch (Exception ex) { rsErr = ex.Message; return -1; }
@@ -195,7 +187,7 @@ namespace Document
             try
             {
                 bCheckOutCancelled = false;
-                Query("UPDATE DOC_INFO SET COUT_BY = N'" + oTools.CompileSQL(oTools.LoginName) + "', COUT_ON = GETDATE() WHERE IDOC_ID = " + iDocID, ref rsErr);
+                oTools.Query("UPDATE DOC_INFO SET COUT_BY = N'" + oTools.CompileSQL(oTools.LoginName) + "', COUT_ON = GETDATE() WHERE IDOC_ID = " + iDocID, ref rsErr);
                 return Get_DocumentDetails(iDocID, ref roDs, ref rsErr);
             }
             catch (Exception ex) { rsErr = ex.Message; return -1; }
@@ -204,7 +196,7 @@ namespace Document
         public void MultipleCheckIn(ref List<int> rlDocIds, ref string rsErr)
         {
             foreach (int iDocID in rlDocIds)
-                Query("UPDATE DOC_INFO SET COUT_BY = NULL, COUT_ON = NULL WHERE IDOC_ID = " + iDocID + " AND COUT_BY = N'" + oTools.CompileSQL(oTools.LoginName) + "'", ref rsErr);
+                oTools.Query("UPDATE DOC_INFO SET COUT_BY = NULL, COUT_ON = NULL WHERE IDOC_ID = " + iDocID + " AND COUT_BY = N'" + oTools.CompileSQL(oTools.LoginName) + "'", ref rsErr);
         }
 
         /// <summary>
@@ -223,7 +215,7 @@ namespace Document
         {
             try
             {
-                Query("DELETE FROM DOC_INFO_LINKS WHERE IDOC_ID = " + iParentId + " AND CHILD_IDOC_ID = " + iChildId, ref rsErr);
+                oTools.Query("DELETE FROM DOC_INFO_LINKS WHERE IDOC_ID = " + iParentId + " AND CHILD_IDOC_ID = " + iChildId, ref rsErr);
                 return 1;
             }
             catch (Exception ex) { rsErr = ex.Message; return -1; }

@@ -16,14 +16,6 @@ namespace Nucleus_GateWay
             oTools = roTools;
         }
 
-        DataTable Query(string sSql, ref string rsErr)
-        {
-            DataSet oDs = new DataSet();
-            if (oTools.GetData(oTools.Native, new string[] { "*," + sSql }, ref oDs, ref rsErr) != 1)
-                throw new Exception(rsErr);
-            return oDs.Tables[0];
-        }
-
         /// <summary>
         /// Logs in with the login name and password.
         /// </summary>
@@ -49,12 +41,12 @@ namespace Nucleus_GateWay
         {
             try
             {
-                DataTable oUser = Query("SELECT USER_ID, LOGIN_NAME FROM USER_MSTR WHERE " + sUserCondition, ref rsErr);
+                DataTable oUser = oTools.Query("SELECT USER_ID, LOGIN_NAME FROM USER_MSTR WHERE " + sUserCondition, ref rsErr);
                 if (oUser.Rows.Count == 0)
                     throw new Exception(sRefusal);
                 rsToken = Guid.NewGuid().ToString("N");
                 rsLoginId = oUser.Rows[0]["USER_ID"].ToString();
-                Query("INSERT INTO LOGIN_SESSION (TOKEN, LOGIN_NAME, LOGIN_TIME) VALUES ('" + rsToken + "', N'" + oTools.CompileSQL(oUser.Rows[0]["LOGIN_NAME"].ToString()) + "', GETDATE())", ref rsErr);
+                oTools.Query("INSERT INTO LOGIN_SESSION (TOKEN, LOGIN_NAME, LOGIN_TIME) VALUES ('" + rsToken + "', N'" + oTools.CompileSQL(oUser.Rows[0]["LOGIN_NAME"].ToString()) + "', GETDATE())", ref rsErr);
                 oTools.sToken = rsToken;
                 return NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
             }
@@ -72,9 +64,9 @@ namespace Nucleus_GateWay
         {
             try
             {
-                if (Query("SELECT TOKEN FROM LOGIN_SESSION WHERE TOKEN = '" + oTools.CompileSQL(sToken) + "'", ref rsErr).Rows.Count == 0)
+                if (oTools.Query("SELECT TOKEN FROM LOGIN_SESSION WHERE TOKEN = '" + oTools.CompileSQL(sToken) + "'", ref rsErr).Rows.Count == 0)
                     throw new Exception("No session for this token.");
-                Query("DELETE FROM LOGIN_SESSION WHERE TOKEN = '" + oTools.CompileSQL(sToken) + "'", ref rsErr);
+                oTools.Query("DELETE FROM LOGIN_SESSION WHERE TOKEN = '" + oTools.CompileSQL(sToken) + "'", ref rsErr);
                 return NucleusEnumerators.ReturnCode_Nucleus.SUCCESS;
             }
             catch (Exception ex)
@@ -91,7 +83,7 @@ namespace Nucleus_GateWay
         {
             try
             {
-                DataTable oTable = Query("SELECT LS.LOGIN_TIME, SC.IDLE_TIME_MINUTES FROM LOGIN_SESSION LS, SYS_CONFIG SC WHERE LS.TOKEN = '" + oTools.CompileSQL(oTools.sToken) + "'", ref rsErr);
+                DataTable oTable = oTools.Query("SELECT LS.LOGIN_TIME, SC.IDLE_TIME_MINUTES FROM LOGIN_SESSION LS, SYS_CONFIG SC WHERE LS.TOKEN = '" + oTools.CompileSQL(oTools.sToken) + "'", ref rsErr);
                 if (oTable.Rows.Count == 0)
                     throw new Exception("No session for this token.");
                 rdExpiry = Convert.ToDateTime(oTable.Rows[0]["LOGIN_TIME"]).AddMinutes(Convert.ToInt32(oTable.Rows[0]["IDLE_TIME_MINUTES"]));

@@ -126,6 +126,17 @@ namespace Shared
         }
 
         /// <summary>
+        /// Runs one command of the stand-ins on the server: its table, or the error thrown.
+        /// </summary>
+        internal DataTable Query(string sSql, ref string rsErr)
+        {
+            DataSet oDs = new DataSet();
+            if (GetData(Native, new string[] { "*," + sSql }, ref oDs, ref rsErr) != 1)
+                throw new Exception(rsErr);
+            return oDs.Tables[0];
+        }
+
+        /// <summary>
         /// Turns a client command (SQL Server SQL after "*,") into SQLite SQL.
         /// </summary>
         string ToSQLite(string sCommand)
