@@ -87,7 +87,7 @@ namespace WrenchOutlookHost
         {
             cAddToWrench oAdd = new cAddToWrench(0) { CLientDllPath = sConfig };
             Run(oAdd.ProcessMenuClick);
-            Console.WriteLine(oAdd.ToolsObject != null ? "Connected to " + ((Shared.Tools)oAdd.ToolsObject).ServerURL : "Not connected.");
+            Console.WriteLine(oAdd.ConnectionObject is cWrenchConnection oConnection && oConnection.InilializationSuccess ? "Connected to " + ((Shared.Tools)oAdd.ToolsObject).ServerURL : "Not connected.");
         }
 
         /// <summary>
