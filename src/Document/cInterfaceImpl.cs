@@ -672,14 +672,14 @@ namespace WrenchoutLookAddIn
                         MessageBox.Show(WMsg.MsgManager.GetMessage("M_6064"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
                     }
-                    frmBOMPropertyValues eBOM = new frmBOMPropertyValues(ref oTools);
+                    frmBOMPropertyValues eBOM = new frmBOMPropertyValues(ref oTools, CEnum.Action.DETAILS);
                     if (iBOMCategory == 0)
                         eBOM.BOMCategory = CEnum.BOMCategory.EBOM;
                     else
                         eBOM.BOMCategory = CEnum.BOMCategory.MBOM;
 
 
-                    oBOMDetails = new frmBOMPropertyValues(ref oTools, CEnum.Action.DETAILS);
+                    oBOMDetails = eBOM;
                     Cursor.Current = Cursors.Default;
                     oBOMDetails.GenoKey = iBOMGenoKey;
                     oBOMDetails.BOM_ID = iBOMId;
@@ -1905,7 +1905,7 @@ namespace WrenchoutLookAddIn
             {
                 if (oDocTools == null)
                     oDocTools = new DocumentTools(ref oTools);
-                if (oDocTools.View(viDocID, ref rsErr) == 1)
+                if ((iRevNo < 0 ? oDocTools.View(viDocID, ref rsErr) : oDocTools.View(viDocID, iRevNo, ref rsErr)) == 1)
                     iRet = 1;
             }
             catch (Exception ex)

@@ -258,6 +258,7 @@ namespace WrenchoutLookAddIn
 
                 if (ToolsObject == null || ConnectionObject == null || (ConnectionObject != null && ((cWrenchConnection)ConnectionObject).InilializationSuccess == false))
                 {
+                    blnReturn = false;
                     oTools = new Shared.Tools();
                     oCnnetion = new cWrenchConnection(ref oTools);
                     oCnnetion.sConfigPath = CLientDllPath;

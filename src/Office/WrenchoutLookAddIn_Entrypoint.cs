@@ -108,6 +108,7 @@ namespace WrenchoutLookAddIn
 
                 if (ToolsObject == null || ConnectionObject == null || (ConnectionObject != null && ((cWrenchConnection)ConnectionObject).InilializationSuccess == false))
                 {
+                    blnReturn = false;
                     oTools = new Shared.Tools();
                     MessageBox.Show("Application Domain :" + CLientDllPath);
                     oCnnetion = new cWrenchConnection(ref oTools);

@@ -83,6 +83,50 @@ namespace WrenchoutLookAddIn.Tests
         }
 
         [Fact]
+        public void Login_before_any_connection_connects_first()
+        {
+            Tools oTools = null;
+            cWrenchConnection oConnection = new cWrenchConnection(ref oTools) { sConfigPath = TestServer.NewConfig() };
+            string sLoginName = string.Empty;
+            List<string> lMessages = new List<string>();
+            Ui.WhenMessage(lMessages);
+            Ui.WhenShown<Utilities.frmLogin>(f =>
+            {
+                Ui.Field<TextBox>(f, "txtLoginName").Text = "admin";
+                Ui.Field<TextBox>(f, "txtPassword").Text = "wrench";
+                Ui.Field<Button>(f, "btnLogin").PerformClick();
+            });
+
+            Assert.Equal(CEnumerator.ReturnCode.Success, oConnection.Login(ref sLoginName));
+            Assert.Equal("admin", sLoginName);
+            Assert.Empty(lMessages);
+        }
+
+        [Fact]
+        public void A_failed_reconnect_is_reported_by_each_entry_point()
+        {
+            cWrenchConnection oConnection;
+            Tools oTools = TestServer.Connect(out oConnection);
+            string sMissing = Path.Combine(TestServer.NewFolder(), "WrenchConfig.xml"), sAttachment = sMissing + ".txt";
+            File.WriteAllText(sAttachment, "attachment");
+            List<string> lMessages = new List<string>();
+            Action<Utilities.frmLogin> oExit = null;
+            oExit = f => { Ui.Field<Button>(f, "btnExit").PerformClick(); Ui.WhenShown(oExit); };
+            Ui.WhenShown(oExit);
+
+            Ui.WhenShown<Form>(f => { lMessages.Add(Ui.MessageText(f)); f.Close(); Ui.WhenMessage(lMessages); }, f => f.GetType().Name == "MessageBoxForm");
+            new cAddToWrench(0) { ToolsObject = oTools, CLientDllPath = sMissing }.ProcessMenuClick();
+            Ui.WhenMessage(lMessages);
+            new cAddAttachments { ToolsObject = oTools, CLientDllPath = sMissing, ClickedMenuItem = 0, AttachmentSavedPaths = new[] { sAttachment } }.ProcessMenuClickForSelectedAttachments();
+            Ui.WhenMessage(lMessages);
+            new cGotoObject(1, 0) { ToolsObject = oTools, CLientDllPath = sMissing }.ProcessMenuClick(false);
+            Ui.WhenMessage(lMessages);
+            new cSaveAndSend { ToolsObject = oTools, CLientDllPath = sMissing, SaveFullpath = sMissing }.ProcessSaveAndSendWithWrench(true);
+
+            Assert.Equal(new[] { "Application Domain :" + sMissing }.Concat(Enumerable.Repeat("Configuration file is missing\u00A0", 4)), lMessages);
+        }
+
+        [Fact]
         public void Operating_system_authentication_logs_a_mapped_user_in_without_the_window()
         {
             cWrenchConnection oConnection;

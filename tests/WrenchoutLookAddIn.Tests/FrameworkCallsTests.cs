@@ -40,7 +40,12 @@ namespace WrenchoutLookAddIn.Tests
             Ui.WhenShown<Document.frmDocDetails>(f => { sDocument = f.Details; f.Close(); });
             oShow.ShowDocumentDetails(102);
             oShow.ShowTransmittal(301);
+            TestServer.Query(oTools, "UPDATE BOM_HDR SET BOM_CATEGORY_ID = 1");
+            WBizLogics.CEnum.BOMCategory eCategory = WBizLogics.CEnum.BOMCategory.EBOM;
+            Ui.WhenShown<BOM.frmBOMPropertyValues>(f => { eCategory = f.BOMCategory; f.Close(); });
+            oShow.ShowBOMDetails(1, "1");
 
+            Assert.Equal(WBizLogics.CEnum.BOMCategory.MBOM, eCategory);
             Assert.Contains("Task ID: 201", sTask);
             Assert.Contains("Document ID: 102", sDocument);
             Transmittal.frmTransmittal oTransmittal = Assert.Single(Application.OpenForms.OfType<Transmittal.frmTransmittal>());

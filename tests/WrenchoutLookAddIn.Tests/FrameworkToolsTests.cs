@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Shared;
 using Xunit;
 
@@ -130,6 +132,41 @@ namespace WrenchoutLookAddIn.Tests
 
             sFieldList = "IDOC_ID";
             Assert.Equal(-1, oFrameworkTools.GetExplorerObjectDetailsNucleus(10, NucleusEnumerators.Nucleus_Objects.Document, "", ref sFieldList, (int)Enumerators.EnumExplorerView.TaskList, ref iRowCount, "", ref oDs, ref sErr));
+        }
+
+        [Fact]
+        public void GetFieldstoDisplay_keeps_each_listings_columns_apart_after_the_callers()
+        {
+            Tools oTools = TestServer.NewTools();
+            FrameworkTools oFrameworkTools = new FrameworkTools(ref oTools) { IncludeCurrentStage = 1, IncludePlanningTamplate = 1 };
+            int iRowCount = 0;
+            Dictionary<NucleusEnumerators.Nucleus_Objects, string[]> oExpected = new Dictionary<NucleusEnumerators.Nucleus_Objects, string[]>
+            {
+                { NucleusEnumerators.Nucleus_Objects.Document, new[] { "DOC_VIEW", "CURRENT_USER_NAME", "CURRENT_STAGE" } },
+                { NucleusEnumerators.Nucleus_Objects.ChangeRequest, new[] { "ITEM_NO", "ITEM_DESCR", "CURRENT_STAGE_RESOURCES" } },
+                { NucleusEnumerators.Nucleus_Objects.ChangeNotification, new[] { "ITEM_ID", "ITEM_NO", "CURRENT_STAGE" } },
+                { NucleusEnumerators.Nucleus_Objects.CBS, new[] { "ITEM_ID" } },
+                { NucleusEnumerators.Nucleus_Objects.FactoryOrder, new[] { "ITEM_ID" } },
+                { NucleusEnumerators.Nucleus_Objects.Part, new[] { "ITEM_ID", "CURRENT_USER_NAME" } },
+                { NucleusEnumerators.Nucleus_Objects.BOM, new[] { "ITEM_ID", "CURRENT_STAGE" } },
+                { NucleusEnumerators.Nucleus_Objects.WBS, new[] { "ITEM_ID", "ORDER_DESC", "CURRENT_USER_NAME", "STAGE_NAME", "RULE_PLAN_FINISH_DATE", "RULE_DESCRIPTION" } },
+                { NucleusEnumerators.Nucleus_Objects.Transmittal, new[] { "TRANS_ID" } },
+                { NucleusEnumerators.Nucleus_Objects.ReportConfigView, new[] { "VIEW_ID" } }
+            };
+
+            foreach (KeyValuePair<NucleusEnumerators.Nucleus_Objects, string[]> oListing in oExpected)
+            {
+                string sFields = "CHAR_1";
+                oFrameworkTools.GetFieldstoDisplay(ref sFields, oListing.Key, (int)Enumerators.EnumExplorerView.Files, ref iRowCount, "");
+                string[] saColumns = sFields.Split(',').Select(c => c.Trim()).ToArray();
+
+                Assert.All(saColumns, c => Assert.Matches(@"^\w+( AS \w+)?$", c));
+                Assert.Contains("CHAR_1", saColumns);
+                Assert.All(oListing.Value, c => Assert.Contains(c, saColumns));
+            }
+            string sPersonalFolder = string.Empty;
+            oFrameworkTools.GetFieldstoDisplay(ref sPersonalFolder, NucleusEnumerators.Nucleus_Objects.PersonalFolder, (int)Enumerators.EnumExplorerView.Files, ref iRowCount, "");
+            Assert.Equal(string.Empty, sPersonalFolder);
         }
 
         [Fact]

@@ -85,7 +85,24 @@ namespace WrenchoutLookAddIn.Tests
             Assert.Equal(1L, oDocument["MAIL_DIRECTION"]);
             Assert.Equal(501L, oDocument["PARENT_CORR_ID"]);
             Assert.Equal(11L, oDocument["GENO_KEY"]);
+            Assert.Equal("11", oSave.rGenoKey);
             Assert.Equal("Design queries", TestServer.Query(oTools, "SELECT GROUP_CAPTION FROM DOC_CORRESPONDENCE_DET WHERE CORR_ID = " + oDocument["CORR_ID"]).Rows[0][0]);
+        }
+
+        [Fact]
+        public void A_failed_upload_of_the_saved_mail_is_reported()
+        {
+            List<string> lMessages = new List<string>();
+            Ui.WhenShown<Form>(f => { lMessages.Add(Ui.MessageText(f)); File.Delete(sMailFile); f.Close(); Ui.WhenMessage(lMessages); }, f => f.GetType().Name == "MessageBoxForm");
+            cSaveAndSend oSave = NewSaveAndSend();
+            oSave.iReqUpload = 1;
+
+            oSave.ProcessSaveAndSendWithWrench(true);
+
+            Assert.Equal(2, lMessages.Count);
+            Assert.Equal("Document is added successfully", lMessages[0]);
+            Assert.StartsWith("Failed to upload the mail to Wrench :", lMessages[1]);
+            Assert.Contains("Site visit.msg", lMessages[1]);
         }
 
         [Fact]

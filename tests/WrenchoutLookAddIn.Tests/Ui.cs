@@ -12,9 +12,12 @@ namespace WrenchoutLookAddIn.Tests
     /// </summary>
     static class Ui
     {
+        static readonly List<Timer> lTimers = new List<Timer>();
+
         public static void WhenShown<T>(Action<T> answer, Func<T, bool> match = null) where T : Form
         {
             Timer oTimer = new Timer { Interval = 50 };
+            lTimers.Add(oTimer);
             DateTime dEnd = DateTime.Now.AddSeconds(20);
             oTimer.Tick += (s, e) =>
             {
@@ -46,8 +49,13 @@ namespace WrenchoutLookAddIn.Tests
             return (T)oObject.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oObject);
         }
 
+        /// <summary>
+        /// Closes the windows left open and stops the answers that found none.
+        /// </summary>
         public static void CloseAll()
         {
+            lTimers.ForEach(t => t.Stop());
+            lTimers.Clear();
             foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
                 oForm.Invoke(new Action(oForm.Dispose));
         }

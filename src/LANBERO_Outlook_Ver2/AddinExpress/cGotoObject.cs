@@ -180,6 +180,7 @@ namespace WrenchoutLookAddIn
                 }
                 if (((ToolsObject == null) || (ConnectionObject == null)) || (ConnectionObject != null && ((cWrenchConnection)ConnectionObject).InilializationSuccess == false))
                 {
+                    bInitiaosationSucceess = false;
                     oTools = new Tools();
                     oCnnetion = new cWrenchConnection(ref oTools);
                     oCnnetion.sConfigPath = CLientDllPath;

@@ -108,6 +108,8 @@ namespace WrenchoutLookAddIn
                             sOrgName = oDsFile.Tables[0].Rows[0]["ORIGINAL_F_NAME"].ToString();
 
                             iRetVal = UploadNeeded(sFilePath, sGenoKey, sFileID, sOrgName, ref sErrMsg);
+                            if (iRetVal != 1)
+                                MessageBox.Show("Failed to upload the mail to Wrench :" + sErrMsg, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }
                     }
      
@@ -350,6 +352,7 @@ namespace WrenchoutLookAddIn
 
                 if (ToolsObject == null || ConnectionObject == null || ConnectionObject != null && !((cWrenchConnection)ConnectionObject).InilializationSuccess)
                 {
+                    isSucceed = false;
                     oTools = new Tools();
                     oCnnetion = new cWrenchConnection(ref oTools);
                     oCnnetion.sConfigPath = CLientDllPath;
@@ -645,6 +648,7 @@ namespace WrenchoutLookAddIn
                                     else
                                     {
                                         MessageBox.Show("Document is added successfully", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                                        iDefCorrGeno_Key = iGeno_key;
                                     }
 
                                     #endregion

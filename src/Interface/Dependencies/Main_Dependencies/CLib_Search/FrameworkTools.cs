@@ -1797,7 +1797,7 @@ namespace WrenchoutLookAddIn
                     {
                         if (sFields.Length > 0)
                         {
-                            sFields = sFields + "CURRENT_USER_NAME,CURRENT_STAGE";
+                            sFields = sFields + ",CURRENT_USER_NAME,CURRENT_STAGE";
                         }
                     }
                     if (sCustomFields.Length > 0)
@@ -1912,15 +1912,15 @@ namespace WrenchoutLookAddIn
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + ",ITEM_ID,ITEM_NO,  ,ITEM_DESCR,OBJECT ,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY,COUT_STATUS,RAISED_ON,  LAST_EDITED_ON,RAISED_BY,REMARKS,CATEGORY_DESCR,  CR_STATUS,RAISED_BY";
+                        sFields = sFields + ",ITEM_ID,ITEM_NO,ITEM_DESCR,OBJECT ,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY,COUT_STATUS,RAISED_ON,  LAST_EDITED_ON,RAISED_BY,REMARKS,CATEGORY_DESCR,  CR_STATUS,RAISED_BY";
                     }
                     else
                     {
-                        sFields = "ITEM_ID,ITEM_NO,  ,ITEM_DESCR,OBJECT ,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY,COUT_STATUS,RAISED_ON,  LAST_EDITED_ON,RAISED_BY,REMARKS,CATEGORY_DESCR,  CR_STATUS,RAISED_BY";
+                        sFields = "ITEM_ID,ITEM_NO,ITEM_DESCR,OBJECT ,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY,COUT_STATUS,RAISED_ON,  LAST_EDITED_ON,RAISED_BY,REMARKS,CATEGORY_DESCR,  CR_STATUS,RAISED_BY";
                     }
                     if (iIncludeCurrentStage == 1)
                     {
-                        sFields = sFields + "CURRENT_STAGE_RESOURCES,CURRENT_STAGE";
+                        sFields = sFields + ",CURRENT_STAGE_RESOURCES,CURRENT_STAGE";
                     }
                     if (sCustomCharFields.Length > 0)
                     {
@@ -1952,7 +1952,7 @@ namespace WrenchoutLookAddIn
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + ",ITEM_ID ITEM_NO,  ITEM_DESCR,OBJECT ,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY,COUT_STATUS,RAISED_ON,LAST_EDITED_ON,  CN_STATUS,RAISED_BY,CR_REF_NO,REMARKS,CR_STATUS ";
+                        sFields = sFields + ",ITEM_ID,ITEM_NO,  ITEM_DESCR,OBJECT ,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY,COUT_STATUS,RAISED_ON,LAST_EDITED_ON,  CN_STATUS,RAISED_BY,CR_REF_NO,REMARKS,CR_STATUS ";
                     }
                     else
                     {
@@ -1960,7 +1960,7 @@ namespace WrenchoutLookAddIn
                     }
                     if (iIncludeCurrentStage == 1)
                     {
-                        sFields = sFields + "CURRENT_STAGE_RESOURCES,CURRENT_STAGE";
+                        sFields = sFields + ",CURRENT_STAGE_RESOURCES,CURRENT_STAGE";
                     }
                     if (sCustomCharFields.Length > 0)
                     {
@@ -1991,7 +1991,7 @@ namespace WrenchoutLookAddIn
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + " ITEM_ID, ITEM_NO, ITEM_DESCR,OBJECT,LEVEL_NUMBER,SHORTCUT ,OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON ";
+                        sFields = sFields + ", ITEM_ID, ITEM_NO, ITEM_DESCR,OBJECT,LEVEL_NUMBER,SHORTCUT ,OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON ";
                     }
                     else
                     {
@@ -2023,7 +2023,7 @@ namespace WrenchoutLookAddIn
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + "ITEM_ID, ITEM_NO,  ITEM_DESCR, OBJECT,LEVEL_NUMBER,SHORTCUT , OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,  CREATED_BY, RELEASED_BY,RELEASED_ON,FO_STATUS ";
+                        sFields = sFields + ",ITEM_ID, ITEM_NO,  ITEM_DESCR, OBJECT,LEVEL_NUMBER,SHORTCUT , OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,  CREATED_BY, RELEASED_BY,RELEASED_ON,FO_STATUS ";
                     }
                     else
                     {
@@ -2055,7 +2055,7 @@ namespace WrenchoutLookAddIn
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + "ITEM_ID, ITEM_NO, ITEM_DESCR,OBJECT ,LEVEL_NUMBER,SHORTCUT, OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,  PART_LONG_DESC,PLANT_DESC,GENEALOGY_STRING,EXTERNAL_REV_NO,UOM,SOURCE_NAME,PART_TYPE_CODE,  PART_STATUS,OLD_PART_NO,END_OF_LIFE,CLBTR_PART_NO,MANUFACTURER_PART_NO,COST,SHAPE_DESC, SHAPE_CODE, IS_UNDER_REV,  IS_DESIGN_DRIVEN,IS_CONFIGURABLE,IS_APPROVAL_REQD,IS_CIR_REF_REQD,IS_ASSEMBLY,IS_WF_REQD,  CREATED_BY,CREATED_ON, LAST_EDITED_BY,APPROVED_BY, APPROVED_ON ,REJECTED_BY,REJECTED_ON,  RELEASED_BY,RELEASED_ON ,REVISED_BY,REVISED_ON,OBSOLETED_BY,OBSOLETED_ON  ,LINK_REFER,LINK_DOC ,REFER_DOC,IMAGE_INDEX ,ERP_STATUS, ERP_STATUS_DESC ";
+                        sFields = sFields + ",ITEM_ID, ITEM_NO, ITEM_DESCR,OBJECT ,LEVEL_NUMBER,SHORTCUT, OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,  PART_LONG_DESC,PLANT_DESC,GENEALOGY_STRING,EXTERNAL_REV_NO,UOM,SOURCE_NAME,PART_TYPE_CODE,  PART_STATUS,OLD_PART_NO,END_OF_LIFE,CLBTR_PART_NO,MANUFACTURER_PART_NO,COST,SHAPE_DESC, SHAPE_CODE, IS_UNDER_REV,  IS_DESIGN_DRIVEN,IS_CONFIGURABLE,IS_APPROVAL_REQD,IS_CIR_REF_REQD,IS_ASSEMBLY,IS_WF_REQD,  CREATED_BY,CREATED_ON, LAST_EDITED_BY,APPROVED_BY, APPROVED_ON ,REJECTED_BY,REJECTED_ON,  RELEASED_BY,RELEASED_ON ,REVISED_BY,REVISED_ON,OBSOLETED_BY,OBSOLETED_ON  ,LINK_REFER,LINK_DOC ,REFER_DOC,IMAGE_INDEX ,ERP_STATUS, ERP_STATUS_DESC ";
                     }
                     else
                     {
@@ -2064,7 +2064,7 @@ namespace WrenchoutLookAddIn
 
                     if (iIncludeCurrentStage == 1)
                     {
-                        sFields = sFields + "CURRENT_USER_NAME,CURRENT_STAGE";
+                        sFields = sFields + ",CURRENT_USER_NAME,CURRENT_STAGE";
                     }
 
                     if (sCustomCharFields.Length > 0)
@@ -2097,7 +2097,7 @@ namespace WrenchoutLookAddIn
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + "ITEM_ID,ITEM_NO,ITEM_DESCR,OBJECT,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY ,COUT_STATUS, LAST_EDITED_ON,PART_NO,PART_DESC,PLANT_DESC,BOM_USAGE,BOM_GROUP,EXTERNAL_REV_NO,IMAGE_INDEX, BOM_STATUS,BOM_TYPE,BOM_ALT,CREATED_BY,CREATED_ON,APPROVED_BY,APPROVED_ON,RELEASED_BY,RELEASED_ON, BOM_ERP_STATUS,BOM_ERP_STATUS AS BOM_ERP_STATUS_DESC ";
+                        sFields = sFields + ",ITEM_ID,ITEM_NO,ITEM_DESCR,OBJECT,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY ,COUT_STATUS, LAST_EDITED_ON,PART_NO,PART_DESC,PLANT_DESC,BOM_USAGE,BOM_GROUP,EXTERNAL_REV_NO,IMAGE_INDEX, BOM_STATUS,BOM_TYPE,BOM_ALT,CREATED_BY,CREATED_ON,APPROVED_BY,APPROVED_ON,RELEASED_BY,RELEASED_ON, BOM_ERP_STATUS,BOM_ERP_STATUS AS BOM_ERP_STATUS_DESC ";
                     }
                     else
                     {
@@ -2124,7 +2124,7 @@ namespace WrenchoutLookAddIn
 
                     if (iIncludeCurrentStage == 1)
                     {
-                        sFields = sFields + "CURRENT_USER_NAME,CURRENT_STAGE";
+                        sFields = sFields + ",CURRENT_USER_NAME,CURRENT_STAGE";
                     }
                     if (sCustomCharFields.Length > 0)
                     {
@@ -2137,7 +2137,7 @@ namespace WrenchoutLookAddIn
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + "ITEM_ID,ITEM_NO,ITEM_DESCR, OBJECT,LEVEL_NUMBER,SHORTCUT,  OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,ORDER_ID,  ORDER_DES,STATUS,WF_TEAM_ID,IS_SUMMARY,TASK_LEVEL,IS_DOCUMENTTASK, TASK_CODE,WBS_REF_NO,WBS_NAME,WBS_ID,WBS_STATUS,  FORECAST_START_DATE,FORECAST_FINISH_DATE,PERCENT_COMPLETED,WORK_PERCENT,PLANNED_PERCENT, ACT_START_DATE,ACT_FINISH_DATE,TASK_GENEALOGY,GENO_KEY,  AREA_DESCRIPTION,TASK_REVNO,DOC_NO,SHEET_NO,DOC_GENEALOGY,  VENDOR_DOC_NO,CLIENT_DOC_NO,BUDGETED_DURATION,PART_GENEALOGY,  GROUP_DESC,ORIGIN_TYPE,ORIGIN_NAME,APP_STATUS_CODE,APP_REQ_DESCRIPTION,RECIVE_BACK_ON,INTR_START_DATE,INTR_FINISH_DATE,  PRIORITY, IS_MILESTONE,IS_CUST_SCH,CUST_WEIGHTAGE,REMARKS,WF_TEAM_NAME,  BUDGETED_COST,BASELINE_START_DATE,BASELINE_FINISH_DATE,APPROVED_BY,DOC_CREATED_ON,  ACT_START_DATE_MANUAL,ACT_FINISH_DATE_MANUAL,NEXT_MAND_DATE,TASK_STATUS";
+                        sFields = sFields + ",ITEM_ID,ITEM_NO,ITEM_DESCR, OBJECT,LEVEL_NUMBER,SHORTCUT,  OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,ORDER_ID,  ORDER_DESC,STATUS,WF_TEAM_ID,IS_SUMMARY,TASK_LEVEL,IS_DOCUMENTTASK, TASK_CODE,WBS_REF_NO,WBS_NAME,WBS_ID,WBS_STATUS,  FORECAST_START_DATE,FORECAST_FINISH_DATE,PERCENT_COMPLETED,WORK_PERCENT,PLANNED_PERCENT, ACT_START_DATE,ACT_FINISH_DATE,TASK_GENEALOGY,GENO_KEY,  AREA_DESCRIPTION,TASK_REVNO,DOC_NO,SHEET_NO,DOC_GENEALOGY,  VENDOR_DOC_NO,CLIENT_DOC_NO,BUDGETED_DURATION,PART_GENEALOGY,  GROUP_DESC,ORIGIN_TYPE,ORIGIN_NAME,APP_STATUS_CODE,APP_REQ_DESCRIPTION,RECIVE_BACK_ON,INTR_START_DATE,INTR_FINISH_DATE,  PRIORITY, IS_MILESTONE,IS_CUST_SCH,CUST_WEIGHTAGE,REMARKS,WF_TEAM_NAME,  BUDGETED_COST,BASELINE_START_DATE,BASELINE_FINISH_DATE,APPROVED_BY,DOC_CREATED_ON,  ACT_START_DATE_MANUAL,ACT_FINISH_DATE_MANUAL,NEXT_MAND_DATE,TASK_STATUS";
                     }
                     else
                     {
@@ -2162,20 +2162,20 @@ namespace WrenchoutLookAddIn
                     }
                     if (iIncludeCurrentStage == 1)
                     {
-                        sFields = sFields + "CURRENT_USER_NAME,CURRENT_STAGE";
+                        sFields = sFields + ",CURRENT_USER_NAME,CURRENT_STAGE";
                     }
                     if (iIncludePlanningTamplate == 1)
                     {
-                        sFields = sFields + "STAGE_NAME,RULE_FORECAST_FINISH_DATE,RULE_ACT_FINISH_DATE, RULE_PLAN_FINISH_DAT,RULE DESCRIPTION";
+                        sFields = sFields + ",STAGE_NAME,RULE_FORECAST_FINISH_DATE,RULE_ACT_FINISH_DATE, RULE_PLAN_FINISH_DATE,RULE_DESCRIPTION";
                     }
                 }
                 #endregion
                 #region  Transmittal
-                if (oObjectType.Equals(Shared.NucleusEnumerators.Nucleus_Objects.PersonalFolder))
+                if (oObjectType.Equals(Shared.NucleusEnumerators.Nucleus_Objects.Transmittal))
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + "TRANS_ID,TRANS_REF_NO,ORDER_NO,OBJECT,LEVEL_NUMBER,SHORTCUT ,OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,  TRANS_CATEGORY ,TRANS_DESC,STATUS_DESC,TO,CC,DL,TRANS_DESC,CREATED_BY,CREATED_ON,RELEASED_BY,RELEASED_ON,TRANS_STATUS";
+                        sFields = sFields + ",TRANS_ID,TRANS_REF_NO,ORDER_NO,OBJECT,LEVEL_NUMBER,SHORTCUT ,OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,  TRANS_CATEGORY ,TRANS_DESC,STATUS_DESC,TO,CC,DL,TRANS_DESC,CREATED_BY,CREATED_ON,RELEASED_BY,RELEASED_ON,TRANS_STATUS";
                     }
                     else
                     {
@@ -2206,7 +2206,7 @@ namespace WrenchoutLookAddIn
                 {
                     if (sFields.Length > 0)
                     {
-                        sFields = sFields + "VIEW_ID,VIEW_NAME,VIEW_DES, OBJECT,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,LAST_MODIFIED";
+                        sFields = sFields + ",VIEW_ID,VIEW_NAME,VIEW_DES, OBJECT,LEVEL_NUMBER,SHORTCUT,OBJECT_KEY,COUT_STATUS,LAST_EDITED_ON,LAST_MODIFIED";
                     }
                     else
                     {

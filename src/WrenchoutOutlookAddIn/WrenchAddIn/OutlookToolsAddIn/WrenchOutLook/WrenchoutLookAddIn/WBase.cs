@@ -365,10 +365,9 @@ namespace WrenchoutLookAddIn
 
             try
             {
-                if (oTools == null)
+                if (oTools == null && ConnectToWrenchSrv(ref sErr) != 1)
                 {
-                    ConnectToWrenchSrv(ref sErr);
-                    System.Windows.Forms.MessageBox.Show("Configuration file is missing\u00A0", oTools.ApplicationName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    System.Windows.Forms.MessageBox.Show("Configuration file is missing\u00A0", oTools != null ? oTools.ApplicationName : "Wrench Enterprise", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                     oRetCode = CEnumerator.ReturnCode.Failure;
                     return oRetCode;
                 }
