@@ -48,12 +48,7 @@ namespace WrenchoutLookAddIn.Tests
             cWrenchConnection oConnection;
             Tools oTools = TestServer.Connect(out oConnection);
             string sErr = string.Empty;
-            Ui.WhenShown<Utilities.frmLogin>(f =>
-            {
-                Ui.Field<TextBox>(f, "txtLoginName").Text = "admin";
-                Ui.Field<TextBox>(f, "txtPassword").Text = "wrench";
-                Ui.Field<Button>(f, "btnLogin").PerformClick();
-            });
+            Ui.WhenLogin("admin", "wrench");
 
             Assert.True(oConnection.IsLogIn(ref sErr));
             Assert.Equal("admin", oTools.LoginName);
@@ -90,12 +85,7 @@ namespace WrenchoutLookAddIn.Tests
             string sLoginName = string.Empty;
             List<string> lMessages = new List<string>();
             Ui.WhenMessage(lMessages);
-            Ui.WhenShown<Utilities.frmLogin>(f =>
-            {
-                Ui.Field<TextBox>(f, "txtLoginName").Text = "admin";
-                Ui.Field<TextBox>(f, "txtPassword").Text = "wrench";
-                Ui.Field<Button>(f, "btnLogin").PerformClick();
-            });
+            Ui.WhenLogin("admin", "wrench");
 
             Assert.Equal(CEnumerator.ReturnCode.Success, oConnection.Login(ref sLoginName));
             Assert.Equal("admin", sLoginName);

@@ -37,12 +37,7 @@ namespace WrenchoutLookAddIn.Tests
             oTools = null;
             cSaveAndSendLibrary oLibrary = new cSaveAndSendLibrary(ref oTools);
             string sLoginName = string.Empty;
-            Ui.WhenShown<Utilities.frmLogin>(f =>
-            {
-                Ui.Field<TextBox>(f, "txtLoginName").Text = "jsmith";
-                Ui.Field<TextBox>(f, "txtPassword").Text = "secret";
-                Ui.Field<Button>(f, "btnLogin").PerformClick();
-            });
+            Ui.WhenLogin("jsmith", "secret");
             Assert.Equal(CEnumerator.ReturnCode.Success, oLibrary.Login(ref sLoginName));
             Assert.Equal("jsmith", sLoginName);
             return oLibrary;

@@ -32,6 +32,19 @@ namespace WrenchoutLookAddIn.Tests
         }
 
         /// <summary>
+        /// Logs in through the next login window with the name and password given.
+        /// </summary>
+        public static void WhenLogin(string sLoginName, string sPassword)
+        {
+            WhenShown<Utilities.frmLogin>(f =>
+            {
+                Field<TextBox>(f, "txtLoginName").Text = sLoginName;
+                Field<TextBox>(f, "txtPassword").Text = sPassword;
+                Field<Button>(f, "btnLogin").PerformClick();
+            });
+        }
+
+        /// <summary>
         /// Records the text of the next message box and closes it.
         /// </summary>
         public static void WhenMessage(List<string> lMessages)
