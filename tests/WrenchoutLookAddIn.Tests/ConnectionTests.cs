@@ -104,7 +104,7 @@ namespace WrenchoutLookAddIn.Tests
             oExit = f => { Ui.Field<Button>(f, "btnExit").PerformClick(); Ui.WhenShown(oExit); };
             Ui.WhenShown(oExit);
 
-            Ui.WhenShown<Form>(f => { lMessages.Add(Ui.MessageText(f)); f.Close(); Ui.WhenMessage(lMessages); }, f => f.GetType().Name == "MessageBoxForm");
+            Ui.WhenMessage(lMessages, () => Ui.WhenMessage(lMessages));
             new cAddToWrench(0) { ToolsObject = oTools, CLientDllPath = sMissing }.ProcessMenuClick();
             Ui.WhenMessage(lMessages);
             new cAddAttachments { ToolsObject = oTools, CLientDllPath = sMissing, ClickedMenuItem = 0, AttachmentSavedPaths = new[] { sAttachment } }.ProcessMenuClickForSelectedAttachments();

@@ -93,7 +93,7 @@ namespace WrenchoutLookAddIn.Tests
         public void A_failed_upload_of_the_saved_mail_is_reported()
         {
             List<string> lMessages = new List<string>();
-            Ui.WhenShown<Form>(f => { lMessages.Add(Ui.MessageText(f)); File.Delete(sMailFile); f.Close(); Ui.WhenMessage(lMessages); }, f => f.GetType().Name == "MessageBoxForm");
+            Ui.WhenMessage(lMessages, () => { File.Delete(sMailFile); Ui.WhenMessage(lMessages); });
             cSaveAndSend oSave = NewSaveAndSend();
             oSave.iReqUpload = 1;
 

@@ -45,11 +45,11 @@ namespace WrenchoutLookAddIn.Tests
         }
 
         /// <summary>
-        /// Records the text of the next message box and closes it.
+        /// Records the text of the next message box, closes it, then does what is given.
         /// </summary>
-        public static void WhenMessage(List<string> lMessages)
+        public static void WhenMessage(List<string> lMessages, Action then = null)
         {
-            WhenShown<Form>(f => { lMessages.Add(MessageText(f)); f.Close(); }, f => f.GetType().Name == "MessageBoxForm");
+            WhenShown<Form>(f => { lMessages.Add(MessageText(f)); f.Close(); then?.Invoke(); }, f => f.GetType().Name == "MessageBoxForm");
         }
 
         public static string MessageText(Form oMessageBox)
