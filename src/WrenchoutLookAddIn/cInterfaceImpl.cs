@@ -1182,7 +1182,7 @@ namespace WrenchoutLookAddIn
                 sErr = ex.Message;
                 try
                 {
-                    oTools.ErrorLog(ex.ToString(), ex.Message, "", "CommomSearch", "Search");
+                    oTools.ErrorLog(ex.ToString(), ex.Message, "", "CommonSearch", "Search");
                 }
                 catch { }
             }
@@ -3699,13 +3699,13 @@ namespace WrenchoutLookAddIn
             string sErr = string.Empty;
             string sDisColName = string.Empty;
             string sCodeColName = string.Empty;
-            CommomSearch oSearch = null;
+            CommonSearch oSearch = null;
             try
             {
                 if (OriginTypeId < 0)
                     return;
                 oDsSearch = new DataSet();
-                oSearch = new CommomSearch(ref oTools);
+                oSearch = new CommonSearch(ref oTools);
                 if (OriginTypeId == 0)
                 {
                     sDisColName = "NAME";

@@ -58,7 +58,15 @@ namespace Search
 
         public int BulkRoute(ref DataSet roDsRoutingData, string sObject, ref DataSet roDsErrors, ref string rsErr) { return 1; }
 
-        internal int Pick(string sTitle, string sQuery, ref DataSet roDs)
+        public int Get_Customer(ref DataSet roDs, ref string rsErr) { return Pick("Customers", "*,SELECT CUSTOMER_CODE, NAME FROM CUSTOMER_MSTR", ref roDs); }
+
+        public int Get_Vendor(ref DataSet roDs, ref string rsErr) { return Pick("Vendors", "*,SELECT VENDOR_CODE, VENDOR_NAME FROM VENDOR_HDR_MST", ref roDs); }
+
+        public int Get_OtherUnit(ref DataSet roDs, ref string rsErr) { return Pick("Other Units", "*,SELECT OTHER_UNIT_CODE, OTHER_UNIT_NAME FROM OTHUNIT_HDR_MSTR", ref roDs); }
+
+        public int Get_Discipline(ref DataSet roDs, int iOption, ref string rsErr) { return Pick("Disciplines", "*,SELECT DISPLN_CODE, DISPLN_NAME FROM DISCIPLINE_MSTR", ref roDs); }
+
+        int Pick(string sTitle, string sQuery, ref DataSet roDs)
         {
             using (PickWindow oWindow = new PickWindow(ref oTools, sTitle, sQuery))
             {
@@ -68,24 +76,6 @@ namespace Search
             }
             return 1;
         }
-    }
-
-    public class CommomSearch
-    {
-        CommonSearch oSearch = null;
-
-        public CommomSearch(ref Tools roTools)
-        {
-            oSearch = new CommonSearch(ref roTools);
-        }
-
-        public int Get_Customer(ref DataSet roDs, ref string rsErr) { return oSearch.Pick("Customers", "*,SELECT CUSTOMER_CODE, NAME FROM CUSTOMER_MSTR", ref roDs); }
-
-        public int Get_Vendor(ref DataSet roDs, ref string rsErr) { return oSearch.Pick("Vendors", "*,SELECT VENDOR_CODE, VENDOR_NAME FROM VENDOR_HDR_MST", ref roDs); }
-
-        public int Get_OtherUnit(ref DataSet roDs, ref string rsErr) { return oSearch.Pick("Other Units", "*,SELECT OTHER_UNIT_CODE, OTHER_UNIT_NAME FROM OTHUNIT_HDR_MSTR", ref roDs); }
-
-        public int Get_Discipline(ref DataSet roDs, int iOption, ref string rsErr) { return oSearch.Pick("Disciplines", "*,SELECT DISPLN_CODE, DISPLN_NAME FROM DISCIPLINE_MSTR", ref roDs); }
     }
 
     public class frmAdvancedSearch : PickWindow
