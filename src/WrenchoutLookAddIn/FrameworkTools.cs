@@ -1057,7 +1057,7 @@ namespace WrenchoutLookAddIn
         public int FillCustomChar(Shared.Enumerators.Objects eObjectType, int iGenoKey_OR_BOMCategory, ref DataSet oDsCustomChar, ref string rsErr)
         {
             int iReturn = -1;
-            string[] saFolderFiles = null;
+            string[] saSQL = null;
             StringBuilder sbCustomCharSQL = null;
             StringBuilder sbStaticCustomCharSQL = null;
             try
@@ -1152,9 +1152,9 @@ namespace WrenchoutLookAddIn
 
                 if (sbCustomCharSQL.Length > 0)
                 {
-                    saFolderFiles = new string[1];
-                    saFolderFiles[0] = sbCustomCharSQL.ToString();
-                    int iReturn1 = oTools.GetData(oTools.Native, saFolderFiles, ref oDsCustomChar, ref rsErr);
+                    saSQL = new string[1];
+                    saSQL[0] = sbCustomCharSQL.ToString();
+                    int iReturn1 = oTools.GetData(oTools.Native, saSQL, ref oDsCustomChar, ref rsErr);
                     if (iReturn1 != 1) { throw new Exception(rsErr); }
                     oDsCustom = oDsCustomChar;
                 }
@@ -1307,8 +1307,8 @@ namespace WrenchoutLookAddIn
         public void GetObjectIDFromObjectNo(string sObjNo, int iObjType,ref int iObjId, ref string sErr )
         {
             int iReturn = -1;
-            string[] saFolderFiles = new string[1];
-            DataSet dsFolders = new DataSet();
+            string[] saSQL = new string[1];
+            DataSet dsObject = new DataSet();
             try
             {
 
@@ -1316,35 +1316,35 @@ namespace WrenchoutLookAddIn
                 switch (iObjType)
                 {
                     case (int)Shared.Enumerators.Objects.Project:
-                        saFolderFiles[0] = string.Format("*,SELECT ORDER_ID AS OBJECT_ID FROM ORDER_MASTER WHERE ORDER_NO= N'{0}'", oTools.CompileSQL(sObjNo));
+                        saSQL[0] = string.Format("*,SELECT ORDER_ID AS OBJECT_ID FROM ORDER_MASTER WHERE ORDER_NO= N'{0}'", oTools.CompileSQL(sObjNo));
                         break;
                     case (int)Shared.Enumerators.Objects.ProjectIssue:
-                        saFolderFiles[0] = string.Format("*,SELECT WBS_ID AS OBJECT_ID FROM WBS_HEADER WH INNER JOIN ORDER_MASTER OM ON OM.ORDER_ID=WH.ORDER_ID WHERE OM.ORDER_NO = N'{0}'", oTools.CompileSQL(sObjNo));
+                        saSQL[0] = string.Format("*,SELECT WBS_ID AS OBJECT_ID FROM WBS_HEADER WH INNER JOIN ORDER_MASTER OM ON OM.ORDER_ID=WH.ORDER_ID WHERE OM.ORDER_NO = N'{0}'", oTools.CompileSQL(sObjNo));
                         break;
                     case (int)Shared.Enumerators.Objects.ChangeRequest:
-                        saFolderFiles[0] = string.Format("*,SELECT CR_ID AS OBJECT_ID  FROM CR_MST WHERE CR_REF_NO = N'{0}'", oTools.CompileSQL(sObjNo));
+                        saSQL[0] = string.Format("*,SELECT CR_ID AS OBJECT_ID  FROM CR_MST WHERE CR_REF_NO = N'{0}'", oTools.CompileSQL(sObjNo));
                         break;
                     case (int)Shared.Enumerators.Objects.ChangeNotification:
-                        saFolderFiles[0] = string.Format("*,SELECT DCN_ID AS OBJECT_ID  FROM DCN_MST WHERE DCN_REF_NO = N'{0}'", oTools.CompileSQL(sObjNo));
+                        saSQL[0] = string.Format("*,SELECT DCN_ID AS OBJECT_ID  FROM DCN_MST WHERE DCN_REF_NO = N'{0}'", oTools.CompileSQL(sObjNo));
                         break;
                     case (int)Shared.Enumerators.Objects.BOM:
-                        saFolderFiles[0] = string.Format("*,SELECT BOM_ID AS OBJECT_ID  FROM BOM_HDR BH INNER JOIN PART_MASTER PM ON BH.PARENT_PART_ID = PM.PART_ID WHERE PART_NO = N'{0}'", oTools.CompileSQL(sObjNo));
+                        saSQL[0] = string.Format("*,SELECT BOM_ID AS OBJECT_ID  FROM BOM_HDR BH INNER JOIN PART_MASTER PM ON BH.PARENT_PART_ID = PM.PART_ID WHERE PART_NO = N'{0}'", oTools.CompileSQL(sObjNo));
                         break;
                     case (int)Shared.Enumerators.Objects.Document:
-                        saFolderFiles[0] = string.Format("*,SELECT IDOC_ID AS OBJECT_ID ,GEN_STR_DISP_STYLE_DESCR FROM DOC_INFO INNER JOIN GENEALOGY ON DOC_INFO.GENO_KEY = GENEALOGY.GENO_KEY WHERE DOC_NO = N'{0}'", oTools.CompileSQL(sObjNo));
+                        saSQL[0] = string.Format("*,SELECT IDOC_ID AS OBJECT_ID ,GEN_STR_DISP_STYLE_DESCR FROM DOC_INFO INNER JOIN GENEALOGY ON DOC_INFO.GENO_KEY = GENEALOGY.GENO_KEY WHERE DOC_NO = N'{0}'", oTools.CompileSQL(sObjNo));
                         break;
                     case (int)Shared.Enumerators.Objects.Part:
-                        saFolderFiles[0] = string.Format("*,SELECT PART_ID AS OBJECT_ID ,GEN_STR_DISP_STYLE_DESCR FROM PART_MASTER INNER JOIN GENEALOGY ON PART_MASTER.GENO_KEY = GENEALOGY.GENO_KEY WHERE PART_NO = N'{0}'", oTools.CompileSQL(sObjNo));
+                        saSQL[0] = string.Format("*,SELECT PART_ID AS OBJECT_ID ,GEN_STR_DISP_STYLE_DESCR FROM PART_MASTER INNER JOIN GENEALOGY ON PART_MASTER.GENO_KEY = GENEALOGY.GENO_KEY WHERE PART_NO = N'{0}'", oTools.CompileSQL(sObjNo));
                         break;
                     default:
                         return;
                 }
-                if (string.IsNullOrWhiteSpace(saFolderFiles[0])) return;
-                iReturn = oTools.GetData(oTools.Native, saFolderFiles, ref dsFolders, ref sErr);
+                if (string.IsNullOrWhiteSpace(saSQL[0])) return;
+                iReturn = oTools.GetData(oTools.Native, saSQL, ref dsObject, ref sErr);
 
-                if (dsFolders != null && dsFolders.Tables.Count > 0 && dsFolders.Tables[0].Rows.Count > 0)
+                if (dsObject != null && dsObject.Tables.Count > 0 && dsObject.Tables[0].Rows.Count > 0)
                 {
-                    int.TryParse(dsFolders.Tables[0].Rows[0]["OBJECT_ID"].ToString(), out iObjId);
+                    int.TryParse(dsObject.Tables[0].Rows[0]["OBJECT_ID"].ToString(), out iObjId);
                 }
 
 
@@ -1352,8 +1352,8 @@ namespace WrenchoutLookAddIn
             }
             finally
             {
-                dsFolders = null;
-                saFolderFiles  = null;
+                dsObject = null;
+                saSQL  = null;
             }
         }
         #region NUCLEUS

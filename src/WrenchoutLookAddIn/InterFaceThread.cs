@@ -21,26 +21,26 @@ namespace WrenchoutLookAddIn
             
             try
             {
-                frmDownloadManager frmDownloadManager1;
-                frmDownloadManager1 = cWrenchConnection.ofrmDownloadManager;
-                if ((frmDownloadManager1 != null) && (frmDownloadManager1.InvokeRequired)) 
+                frmDownloadManager oDownloadManager;
+                oDownloadManager = cWrenchConnection.ofrmDownloadManager;
+                if ((oDownloadManager != null) && (oDownloadManager.InvokeRequired)) 
                 {
-                    frmDownloadManager1.Invoke(new CallParentThread(StartThread), voDsInfo);
+                    oDownloadManager.Invoke(new CallParentThread(StartThread), voDsInfo);
                 }
                 else
                 {
-                    if (frmDownloadManager1 == null || frmDownloadManager1.IsDisposed == true)
+                    if (oDownloadManager == null || oDownloadManager.IsDisposed == true)
                     {
-                        frmDownloadManager1 = new frmDownloadManager(ref oTools);
-                        frmDownloadManager1.startDownload(voDsInfo); 
+                        oDownloadManager = new frmDownloadManager(ref oTools);
+                        oDownloadManager.startDownload(voDsInfo); 
 
-                        frmDownloadManager1.WindowState =FormWindowState.Minimized;
-                        frmDownloadManager1.ShowDialog();
+                        oDownloadManager.WindowState =FormWindowState.Minimized;
+                        oDownloadManager.ShowDialog();
                     }
                     else
                     {
-                        frmDownloadManager1.BringToFront();
-                        frmDownloadManager1.startDownload(voDsInfo);
+                        oDownloadManager.BringToFront();
+                        oDownloadManager.startDownload(voDsInfo);
                     }
 
                 }

@@ -102,7 +102,7 @@ namespace WrenchoutLookAddIn
     {
         #region Data Members
         Shared.Tools oTools = null;
-        cWrenchConnection oCnnetion = null;
+        cWrenchConnection oConnection = null;
         string sLoginName = string.Empty;
         string[] sAttachmentPaths = null;
         DataTable oDtChooseFiles = null;
@@ -139,11 +139,11 @@ namespace WrenchoutLookAddIn
         {
             get
             {
-                return this.oCnnetion;
+                return this.oConnection;
             }
             set
             {
-                this.oCnnetion = (cWrenchConnection)value;
+                this.oConnection = (cWrenchConnection)value;
             }
         }
 
@@ -252,7 +252,7 @@ namespace WrenchoutLookAddIn
                 if (ToolsObject != null)
                 {
                     oTools = (Shared.Tools)ToolsObject;
-                    oCnnetion = (cWrenchConnection)ConnectionObject;
+                    oConnection = (cWrenchConnection)ConnectionObject;
                     blnReturn = true;
                 }
 
@@ -260,12 +260,12 @@ namespace WrenchoutLookAddIn
                 {
                     blnReturn = false;
                     oTools = new Shared.Tools();
-                    oCnnetion = new cWrenchConnection(ref oTools);
-                    oCnnetion.sConfigPath = CLientDllPath;
-                    if (oCnnetion.ConnectToWrenchSrv(ref sError) > 0)
+                    oConnection = new cWrenchConnection(ref oTools);
+                    oConnection.sConfigPath = CLientDllPath;
+                    if (oConnection.ConnectToWrenchSrv(ref sError) > 0)
                     {
                         ToolsObject = oTools;
-                        ConnectionObject = oCnnetion;
+                        ConnectionObject = oConnection;
                         blnReturn = true;
                     }
                 }
@@ -320,7 +320,7 @@ namespace WrenchoutLookAddIn
             string sError = string.Empty;
             try
             {
-                if (oCnnetion.IsLogIn(ref sError))
+                if (oConnection.IsLogIn(ref sError))
                 {
                     if (sAttachmentPaths.Length > 1)
                     {

@@ -12,7 +12,7 @@ namespace WrenchoutLookAddIn
     {
         #region Data Members
         Shared.Tools oTools = null;
-        cWrenchConnection oCnnetion = null;
+        cWrenchConnection oConnection = null;
         string sLoginName = string.Empty;
 
         public int ClickedMenuItem { get; set; }
@@ -33,11 +33,11 @@ namespace WrenchoutLookAddIn
         {
             get
             {
-                return this.oCnnetion;
+                return this.oConnection;
             }
             set
             {
-                this.oCnnetion = (cWrenchConnection)value;
+                this.oConnection = (cWrenchConnection)value;
             }
         }
 
@@ -102,7 +102,7 @@ namespace WrenchoutLookAddIn
                 if (ToolsObject != null)
                 {
                     oTools = (Shared.Tools)ToolsObject;
-                    oCnnetion = (cWrenchConnection)ConnectionObject;
+                    oConnection = (cWrenchConnection)ConnectionObject;
                     blnReturn = true;
                 }
 
@@ -111,12 +111,12 @@ namespace WrenchoutLookAddIn
                     blnReturn = false;
                     oTools = new Shared.Tools();
                     MessageBox.Show("Application Domain :" + CLientDllPath);
-                    oCnnetion = new cWrenchConnection(ref oTools);
-                    oCnnetion.sConfigPath = CLientDllPath;
-                    if (oCnnetion.ConnectToWrenchSrv(ref sError) > 0)
+                    oConnection = new cWrenchConnection(ref oTools);
+                    oConnection.sConfigPath = CLientDllPath;
+                    if (oConnection.ConnectToWrenchSrv(ref sError) > 0)
                     {
                         ToolsObject = oTools;
-                        ConnectionObject = oCnnetion;
+                        ConnectionObject = oConnection;
                         blnReturn = true;
                     }
                 }

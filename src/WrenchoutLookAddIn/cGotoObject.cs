@@ -30,7 +30,7 @@ namespace WrenchoutLookAddIn
         #region Variables
 
         Tools oTools = null;
-        cWrenchConnection oCnnetion = null;
+        cWrenchConnection oConnection = null;
         string sLoginName = string.Empty;
         bool bTransmittal = false;
         #endregion
@@ -73,11 +73,11 @@ namespace WrenchoutLookAddIn
         {
             get
             {
-                return oCnnetion;
+                return oConnection;
             }
             set
             {
-                oCnnetion = (cWrenchConnection)value;
+                oConnection = (cWrenchConnection)value;
             }
         }
         /// <summary>
@@ -169,26 +169,26 @@ namespace WrenchoutLookAddIn
         #region Private Methods
         private bool InitialiseTools(ref string sError)
         {
-            bool bInitiaosationSucceess = false;
+            bool bInitialisationSuccess = false;
             try
             {
                 if (ToolsObject != null)
                 {
                     oTools = (Tools)ToolsObject;
-                    oCnnetion = (cWrenchConnection)ConnectionObject;
-                    bInitiaosationSucceess = true;
+                    oConnection = (cWrenchConnection)ConnectionObject;
+                    bInitialisationSuccess = true;
                 }
                 if (((ToolsObject == null) || (ConnectionObject == null)) || (ConnectionObject != null && ((cWrenchConnection)ConnectionObject).InilializationSuccess == false))
                 {
-                    bInitiaosationSucceess = false;
+                    bInitialisationSuccess = false;
                     oTools = new Tools();
-                    oCnnetion = new cWrenchConnection(ref oTools);
-                    oCnnetion.sConfigPath = CLientDllPath;
-                    if (oCnnetion.ConnectToWrenchSrv(ref sError) > 0)
+                    oConnection = new cWrenchConnection(ref oTools);
+                    oConnection.sConfigPath = CLientDllPath;
+                    if (oConnection.ConnectToWrenchSrv(ref sError) > 0)
                     {
                         ToolsObject = oTools;
-                        ConnectionObject = oCnnetion;
-                        bInitiaosationSucceess = true;
+                        ConnectionObject = oConnection;
+                        bInitialisationSuccess = true;
                     }
                 }
             }
@@ -196,7 +196,7 @@ namespace WrenchoutLookAddIn
             {
                 sError = ex.Message.ToString();
             }
-            return bInitiaosationSucceess;
+            return bInitialisationSuccess;
         }
 
         private void Writelog(string sMsg)
@@ -277,7 +277,7 @@ namespace WrenchoutLookAddIn
             return bCheckedEvent;
         }
 
-        private void ClickTaskOrDocument(int sMailID, int iMenu, bool bCheckInDocInfo)
+        private void ClickTaskOrDocument(int iMailID, int iMenu, bool bCheckInDocInfo)
         {
             try
             {
@@ -288,13 +288,13 @@ namespace WrenchoutLookAddIn
                 string[] sSqls = new string[1];
                 string sErrorAndSQLString = string.Empty;
                 DataSet odtTemp = new DataSet();
-                bool bDocument = false;
                 bool bTask = false;
+                bool bDocument = false;
                 int iObjectID = 0;
                 int iObjectType = 0;
                 int iStatus = -1;
 
-                sSqls[0] = "*,SELECT OBJECT_ID ,OBJECT_TYPE  FROM MAIL_BOX  WHERE MAIL_ID IN ( " + sMailID + ") AND OBJECT_TYPE IN (1,0)";
+                sSqls[0] = "*,SELECT OBJECT_ID ,OBJECT_TYPE  FROM MAIL_BOX  WHERE MAIL_ID IN ( " + iMailID + ") AND OBJECT_TYPE IN (1,0)";
 
                 iStatus = oTools.GetData(oTools.Native, sSqls, ref odtTemp, ref sErrorAndSQLString);
                 if (iMenu == 0)
@@ -305,7 +305,7 @@ namespace WrenchoutLookAddIn
                         {
                             iStatus = -1;
                             sSqls = new string[1];
-                            sSqls[0] = "*, SELECT IDOC_ID AS OBJECT_ID, 0 AS OBJECT_TYPE FROM DOC_INFO WHERE IDOC_ID IN ( " + sMailID + ")";
+                            sSqls[0] = "*, SELECT IDOC_ID AS OBJECT_ID, 0 AS OBJECT_TYPE FROM DOC_INFO WHERE IDOC_ID IN ( " + iMailID + ")";
 
                             iStatus = oTools.GetData(oTools.Native, sSqls, ref odtTemp, ref sErrorAndSQLString);
                         }
@@ -321,14 +321,14 @@ namespace WrenchoutLookAddIn
                         int.TryParse(odtTemp.Tables[0].Rows[0]["OBJECT_ID"].ToString(), out iObjectID);
                         if (iObjectType == 0)
                         {
-                            bTask = true;
+                            bDocument = true;
                         }
                         else
                         {
-                            bDocument = true;
+                            bTask = true;
                         }
 
-                        if (bDocument == true)
+                        if (bTask == true)
                         {
                             DataSet odtTemp2 = new DataSet();
                             DataSet odtTemp3 = new DataSet();
@@ -380,7 +380,7 @@ namespace WrenchoutLookAddIn
                                 }
                             }
                         }
-                        else if (bTask == true)
+                        else if (bDocument == true)
                         {
                             if (iMenu != 0)
                             {
@@ -459,7 +459,7 @@ namespace WrenchoutLookAddIn
             string sErrorMessage = string.Empty;
             try
             {
-                if (oCnnetion.IsLogIn(ref sErrorMessage))
+                if (oConnection.IsLogIn(ref sErrorMessage))
                 {
                     Document.frmDocDetails oDocDetails = new Document.frmDocDetails(ref oTools, iDocID, iRevNo);
                     oDocDetails.bCalledFromOutlook = true;
@@ -478,7 +478,7 @@ namespace WrenchoutLookAddIn
             string sErrorMessage = string.Empty;
             try
             {
-                if (oCnnetion.IsLogIn(ref sErrorMessage))
+                if (oConnection.IsLogIn(ref sErrorMessage))
                 {
                     Tuple<int, int> IDs = GetWBSIDAndOrderID(iTSKID);
                     iWBS_ID = IDs.Item1;
@@ -609,7 +609,7 @@ namespace WrenchoutLookAddIn
             DataSet odtTemp = new DataSet();
             try
             {
-                if (oCnnetion.IsLogIn(ref sErrorAndSQLString))
+                if (oConnection.IsLogIn(ref sErrorAndSQLString))
                 {
                     Transmittal.frmTransmittal oTransmittal = new Transmittal.frmTransmittal(ref oTools, iTransID);
                     oTransmittal.bCalledFromOutlook = true;
@@ -665,7 +665,7 @@ namespace WrenchoutLookAddIn
         private string GetDocQuery(int iObjectID)
         {
             string sSQL = string.Empty;
-            int iissert = -1;
+            int iResult = -1;
             DataSet Dt = new DataSet();
             string[] sSqls = new string[1];
             string sErrAndSQLStr = string.Empty;
@@ -674,8 +674,8 @@ namespace WrenchoutLookAddIn
                 WriteLogFile("GetDocQuery : Enter GetDocQuery()");
                 //Check DOC_INFO table has INT_REV_NO  column
                 sSqls[0] = "*,SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME  ='DOC_INFO' AND COLUMN_NAME='INT_REV_NO'";
-                iissert = oTools.GetData(oTools.Native, sSqls, ref Dt, ref sErrAndSQLStr);
-                if (iissert != -1 && Dt != null && Dt.Tables.Count > 0)
+                iResult = oTools.GetData(oTools.Native, sSqls, ref Dt, ref sErrAndSQLStr);
+                if (iResult != -1 && Dt != null && Dt.Tables.Count > 0)
                 {
                     if (Dt.Tables[0].Rows.Count > 0)
                         sSQL = "*,SELECT IDOC_ID,INT_REV_NO AS 'REVISION_NO'  FROM DOC_INFO WHERE IDOC_ID =" + iObjectID + "";

@@ -1516,10 +1516,10 @@ namespace WrenchoutLookAddIn
                             }
                             oDsOut.Tables[0].AcceptChanges();
                         }
-                        frmNewMail frmNewMail1;
-                        frmNewMail1 = new frmNewMail(ref oTools, oDsOut, sSub, sMsg);
+                        frmNewMail oNewMail;
+                        oNewMail = new frmNewMail(ref oTools, oDsOut, sSub, sMsg);
 
-                        frmNewMail1.ShowDialog();
+                        oNewMail.ShowDialog();
                     }
                 }
             }
@@ -3935,7 +3935,7 @@ namespace WrenchoutLookAddIn
             int iGenoKey = -1;
             int iParentGenokey = -1;
             int iDocRevNo = 0;
-            int iCGenoKey = -1;
+            int iCommentDocID = -1;
             int iassoMajorVer = 0;
             int iassoRev = 0;
             int iAssociatedType = 0;
@@ -3948,7 +3948,7 @@ namespace WrenchoutLookAddIn
             int iRunId = 0;
             int iRouteId = 0;
             int iRouteSubId = 0;
-            int iDocGenoKey = 0;
+            int iAssoDocID = 0;
             bool blSendDirect = false;
             string sDocNo = string.Empty;
             string sDocumentTitle = string.Empty;
@@ -4035,7 +4035,7 @@ namespace WrenchoutLookAddIn
                 oDs.Tables[0].Rows[0]["ASSOCATION_TYPE"] = (int)NucleusEnumerators.s_Document.ASSOCIATION_TYPE.eCLIENT_COMMENT;
                 oDocTools.PromptToSend = 0;
                 oDocTools = new DocumentTools(ref oTools);
-                iRet = oDocTools.Addin_Doc_Asso(oDs, ref iCGenoKey, ref sErr);
+                iRet = oDocTools.Addin_Doc_Asso(oDs, ref iCommentDocID, ref sErr);
 
                 if (iRet != (int)NucleusEnumerators.ReturnCode_Nucleus.SUCCESS && iRet != (int)(CEnum.CAStatus.RevMajorMinorNotConfigured))
                 {
@@ -4045,17 +4045,17 @@ namespace WrenchoutLookAddIn
                     }
                     return iRet;
                 }
-                if (iCGenoKey > 0)
+                if (iCommentDocID > 0)
                 {
                     oDocTools = new DocumentTools(ref oTools);
-                    iRet = oDocTools.Get_DocumentDetails(iCGenoKey, ref oDsDocDetails, ref sErr);
+                    iRet = oDocTools.Get_DocumentDetails(iCommentDocID, ref oDsDocDetails, ref sErr);
                     if (iRet != 1)
                     {
                         throw new Exception(sErr);
                     }
                     if (oDsDocDetails.Tables[0].Rows.Count > 0)
                     {
-                        iDocGenoKey = Convert.ToInt32(oDsDocDetails.Tables[0].Rows[0]["IDOC_ID"].ToString());
+                        iAssoDocID = Convert.ToInt32(oDsDocDetails.Tables[0].Rows[0]["IDOC_ID"].ToString());
                         iAssociatedType = (int)NucleusEnumerators.s_Document.ASSOCIATION_TYPE.eCLIENT_COMMENT;
                         sSheetNumber = oDsDocDetails.Tables[0].Rows[0]["SHEET_NO"] == DBNull.Value ? "0" : oDsDocDetails.Tables[0].Rows[0]["SHEET_NO"].ToString();
                         iassoMajorVer = (oDsDocDetails.Tables[0].Rows[0]["VERSION_NO"] == DBNull.Value ? 0 : Convert.ToInt32(oDsDocDetails.Tables[0].Rows[0]["VERSION_NO"].ToString()));
@@ -4109,7 +4109,7 @@ namespace WrenchoutLookAddIn
 
                         DataRow dr = oDtAssos.NewRow();
                         dr["DESCRIPTION"] = oDsDocDetails.Tables[0].Rows[0]["DOC_DESCRIPTION"];
-                        dr["DOC_ID_ASSO"] = iDocGenoKey;
+                        dr["DOC_ID_ASSO"] = iAssoDocID;
                         dr["ASSOCIATION_TYPE"] = iAssociatedType;
                         dr["ORIGINAL_F_NAME"] = oDsDocDetails.Tables[0].Rows[0]["ORIGINAL_F_NAME"];
                         dr["ASSOC_PURPOSE"] = DBNull.Value;

@@ -15,7 +15,7 @@ namespace WrenchoutLookAddIn
     {
         #region Private Variables
         Tools oTools = null;
-        cWrenchConnection oCnnetion = null;
+        cWrenchConnection oConnection = null;
 
         public int iReqUpload = -1;
 
@@ -37,7 +37,7 @@ namespace WrenchoutLookAddIn
         public string rSheetNo { get; set; }
 
         public object ToolsObject { get { return oTools; } set { oTools = (Tools)value; } }
-        public object ConnectionObject { get { return oCnnetion; } set { oCnnetion = (cWrenchConnection)value; } }
+        public object ConnectionObject { get { return oConnection; } set { oConnection = (cWrenchConnection)value; } }
         public int MailID { get; set; }
         public int ClickedMenuItem { get; set; }
         public int iObjectType { get; set; }
@@ -72,12 +72,12 @@ namespace WrenchoutLookAddIn
                     return;
                 }
 
-                oCnnetion = new cWrenchConnection(ref oTools);
-                oCnnetion.sConfigPath = CLientDllPath;
-                if (oCnnetion.ConnectToWrenchSrv(ref sErrorMessage) > 0)
+                oConnection = new cWrenchConnection(ref oTools);
+                oConnection.sConfigPath = CLientDllPath;
+                if (oConnection.ConnectToWrenchSrv(ref sErrorMessage) > 0)
                 {
                     ToolsObject = oTools;
-                    ConnectionObject = oCnnetion;
+                    ConnectionObject = oConnection;
 
 
                     oTools.GetFieldValue("SHOW_ADD_UI_OUTLOOK", "CONFIG_MAIL", "", out iOpenwithType, out sErr);
@@ -343,7 +343,7 @@ namespace WrenchoutLookAddIn
                 if (ToolsObject != null)
                 {
                     oTools = (Tools)ToolsObject;
-                    oCnnetion = (cWrenchConnection)ConnectionObject;
+                    oConnection = (cWrenchConnection)ConnectionObject;
                     isSucceed = true;
                 }
 
@@ -354,12 +354,12 @@ namespace WrenchoutLookAddIn
                 {
                     isSucceed = false;
                     oTools = new Tools();
-                    oCnnetion = new cWrenchConnection(ref oTools);
-                    oCnnetion.sConfigPath = CLientDllPath;
-                    if (oCnnetion.ConnectToWrenchSrv(ref rsErrMsg) > 0)
+                    oConnection = new cWrenchConnection(ref oTools);
+                    oConnection.sConfigPath = CLientDllPath;
+                    if (oConnection.ConnectToWrenchSrv(ref rsErrMsg) > 0)
                     {
                         ToolsObject = oTools;
-                        ConnectionObject = oCnnetion;
+                        ConnectionObject = oConnection;
                         isSucceed = true;
                     }
 
@@ -576,7 +576,7 @@ namespace WrenchoutLookAddIn
 
             try
             {
-                if (oCnnetion.IsLogIn(ref sErrorMessage))
+                if (oConnection.IsLogIn(ref sErrorMessage))
                 {
                     if (oDocTools.CheckCurrentUserHaveaddpermissionInanyOfGenealogy(oTools.LoginName.ToString(), false, out sErr) == 1)
                     {
@@ -953,7 +953,7 @@ namespace WrenchoutLookAddIn
             #endregion Variable Declaration Section
             try
             {
-                if (oCnnetion.IsLogIn(ref sErrorMessage))
+                if (oConnection.IsLogIn(ref sErrorMessage))
                 {
                     if (oDocTools.CheckCurrentUserHaveaddpermissionInanyOfGenealogy(oTools.LoginName.ToString(), false, out sErr) == 1)
                     {
@@ -1134,7 +1134,7 @@ namespace WrenchoutLookAddIn
             }
         }
 
-        private void ClickTaskOrDocument(int sMailID, int iMenu)
+        private void ClickTaskOrDocument(int iMailID, int iMenu)
         {
             try
             {
@@ -1142,8 +1142,8 @@ namespace WrenchoutLookAddIn
                 int iTaskId = 0;
                 int iObjectId = 0;
                 int iRevisionNo = 0;
+                bool bTask = false;
                 bool bDocument = false;
-                bool bTransmittal = false;
                 string[] sForDocTask = new string[1];
                 string sErrorMessage = string.Empty;
                 System.Data.DataSet oDsDocTask = new DataSet();
@@ -1153,7 +1153,7 @@ namespace WrenchoutLookAddIn
 
                 #region Code to find type document or task
                 sForDocTask[0] = "*,SELECT OBJECT_ID ,OBJECT_TYPE "
-                                             + " FROM MAIL_BOX  WHERE MAIL_ID IN ( " + sMailID + ") AND OBJECT_TYPE IN (1,0)";
+                                             + " FROM MAIL_BOX  WHERE MAIL_ID IN ( " + iMailID + ") AND OBJECT_TYPE IN (1,0)";
                 if (oTools.GetData(oTools.Native, sForDocTask, ref oDsDocTask, ref sErrorMessage) > 0)
                 {
                     if (oDsDocTask != null && oDsDocTask.Tables.Count > 0 && oDsDocTask.Tables[0].Rows.Count > 0)
@@ -1162,11 +1162,11 @@ namespace WrenchoutLookAddIn
                         int.TryParse(oDsDocTask.Tables[0].Rows[0]["OBJECT_ID"].ToString(), out iForDocTaskID);
                         if (iForDocTask == 0)
                         {
-                            bTransmittal = true;
+                            bDocument = true;
                         }
                         else
                         {
-                            bDocument = true;
+                            bTask = true;
                         }
                     }
                 }
@@ -1176,7 +1176,7 @@ namespace WrenchoutLookAddIn
                     return;
                 }
 
-                if (bDocument)
+                if (bTask)
                 {
                     DataSet oDsTask = new DataSet();
                     DataSet oDsObject = new DataSet();
@@ -1233,7 +1233,7 @@ namespace WrenchoutLookAddIn
 
 
                 }
-                else if (bTransmittal)
+                else if (bDocument)
                 {
                     if (iMenu != 0)
                     {
@@ -1318,7 +1318,7 @@ namespace WrenchoutLookAddIn
             string sErrorMessage = string.Empty;
             try
             {
-                if (oCnnetion.IsLogIn(ref sErrorMessage))
+                if (oConnection.IsLogIn(ref sErrorMessage))
                 {
                     Document.frmDocDetails wndDocDetails = new Document.frmDocDetails(ref oTools, iDocID, iRevNo);
                     wndDocDetails.Show();
@@ -1349,7 +1349,7 @@ namespace WrenchoutLookAddIn
             string sErrorMessage = string.Empty;
             try
             {
-                if (oCnnetion.IsLogIn(ref sErrorMessage))
+                if (oConnection.IsLogIn(ref sErrorMessage))
                 {
                     Tuple<int, int> IwbsAndOrder = GetWBSIDAndOrderID(iTSKID);
                     iWBSID = IwbsAndOrder.Item1;
@@ -1494,7 +1494,7 @@ namespace WrenchoutLookAddIn
             #endregion Variable declaration
             try
             {
-                if (oCnnetion.IsLogIn(ref sErrorMessage))
+                if (oConnection.IsLogIn(ref sErrorMessage))
                 {
                     Transmittal.frmTransmittal wndTransmittalProperties = new Transmittal.frmTransmittal(ref oTools, iTransID);
                     wndTransmittalProperties.Show();

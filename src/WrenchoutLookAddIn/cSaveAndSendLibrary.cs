@@ -56,7 +56,7 @@ namespace WrenchoutLookAddIn
             set { oTools.LoginName = value; }
         }
 
-        public int sServerId
+        public int iServerId
         {
             get { return oTools.ServerID; }
             set { oTools.ServerID = value; }

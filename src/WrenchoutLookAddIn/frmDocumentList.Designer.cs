@@ -18,29 +18,29 @@ namespace WrenchoutLookAddIn
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.gcDocuemntList = new DevExpress.XtraGrid.GridControl();
+            this.gcDocumentList = new DevExpress.XtraGrid.GridControl();
             this.cmsView = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmIView = new System.Windows.Forms.ToolStripMenuItem();
             this.gvDocumentList = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.gcIDocID = new DevExpress.XtraGrid.Columns.GridColumn();
             this.gcDocNo = new DevExpress.XtraGrid.Columns.GridColumn();
             this.gcRevNo = new DevExpress.XtraGrid.Columns.GridColumn();
-            ((System.ComponentModel.ISupportInitialize)(this.gcDocuemntList)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.gcDocumentList)).BeginInit();
             this.cmsView.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.gvDocumentList)).BeginInit();
             this.SuspendLayout();
             // 
-            // gcDocuemntList
+            // gcDocumentList
             // 
-            this.gcDocuemntList.ContextMenuStrip = this.cmsView;
-            this.gcDocuemntList.Location = new System.Drawing.Point(0, 0);
-            this.gcDocuemntList.MainView = this.gvDocumentList;
-            this.gcDocuemntList.Name = "gcDocuemntList";
-            this.gcDocuemntList.Size = new System.Drawing.Size(558, 200);
-            this.gcDocuemntList.TabIndex = 0;
-            this.gcDocuemntList.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
+            this.gcDocumentList.ContextMenuStrip = this.cmsView;
+            this.gcDocumentList.Location = new System.Drawing.Point(0, 0);
+            this.gcDocumentList.MainView = this.gvDocumentList;
+            this.gcDocumentList.Name = "gcDocumentList";
+            this.gcDocumentList.Size = new System.Drawing.Size(558, 200);
+            this.gcDocumentList.TabIndex = 0;
+            this.gcDocumentList.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvDocumentList});
-            this.gcDocuemntList.DoubleClick += new System.EventHandler(this.gcDocuemntList_DoubleClick);
+            this.gcDocumentList.DoubleClick += new System.EventHandler(this.gcDocumentList_DoubleClick);
             // 
             // cmsView
             // 
@@ -62,7 +62,7 @@ namespace WrenchoutLookAddIn
             this.gcIDocID,
             this.gcDocNo,
             this.gcRevNo});
-            this.gvDocumentList.GridControl = this.gcDocuemntList;
+            this.gvDocumentList.GridControl = this.gcDocumentList;
             this.gvDocumentList.Name = "gvDocumentList";
             this.gvDocumentList.OptionsBehavior.Editable = false;
             this.gvDocumentList.OptionsMenu.EnableColumnMenu = false;
@@ -93,7 +93,7 @@ namespace WrenchoutLookAddIn
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(559, 201);
-            this.Controls.Add(this.gcDocuemntList);
+            this.Controls.Add(this.gcDocumentList);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "frmDocumentList";
@@ -101,7 +101,7 @@ namespace WrenchoutLookAddIn
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Document List";
             this.Load += new System.EventHandler(this.frmDocumentList_Load);
-            ((System.ComponentModel.ISupportInitialize)(this.gcDocuemntList)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.gcDocumentList)).EndInit();
             this.cmsView.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.gvDocumentList)).EndInit();
             this.ResumeLayout(false);
@@ -110,7 +110,7 @@ namespace WrenchoutLookAddIn
 
         #endregion
 
-        private DevExpress.XtraGrid.GridControl gcDocuemntList;
+        private DevExpress.XtraGrid.GridControl gcDocumentList;
         private DevExpress.XtraGrid.Views.Grid.GridView gvDocumentList;
         private System.Windows.Forms.ContextMenuStrip cmsView;
         private System.Windows.Forms.ToolStripMenuItem tsmIView;

@@ -34,7 +34,7 @@ namespace WrenchoutLookAddIn
         {
             try
             {
-                this.gcDocuemntList.DataSource = this.oDsDocList.Tables[0].DefaultView;
+                this.gcDocumentList.DataSource = this.oDsDocList.Tables[0].DefaultView;
             }
             catch
             {
@@ -70,7 +70,7 @@ namespace WrenchoutLookAddIn
             }
         }
 
-        private void gcDocuemntList_DoubleClick(object sender, EventArgs e)
+        private void gcDocumentList_DoubleClick(object sender, EventArgs e)
         {
             string sMessage = string.Empty;
             try

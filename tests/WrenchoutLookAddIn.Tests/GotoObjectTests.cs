@@ -63,7 +63,7 @@ namespace WrenchoutLookAddIn.Tests
             string sOpened = null;
             Goto(3, 0).ProcessMenuClick(false);
             frmDocumentList oList = Opened<frmDocumentList>();
-            DataGridView oGrid = Ui.Field<DataGridView>(oList, "gcDocuemntList");
+            DataGridView oGrid = Ui.Field<DataGridView>(oList, "gcDocumentList");
 
             Assert.Equal(new[] { "DOC-0101", "DOC-0102" }, oGrid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()));
             Assert.Equal(1, oGrid.Columns.Count);
