@@ -272,7 +272,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                sError = ex.Message.ToString();
+                sError = ex.Message;
             }
             return blnReturn;
         }
@@ -352,7 +352,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                Writelog("AddToWrench() :" + ex.Message.ToString());
+                Writelog("AddToWrench() :" + ex.Message);
                 MessageBox.Show(ex.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
@@ -373,8 +373,8 @@ namespace WrenchoutLookAddIn
             catch (Exception ex)
             {
                 iReturn = -1;
-                sEr = ex.Message.ToString();
-                Writelog("CreateDataTableForChooseFiles() :" + ex.Message.ToString());
+                sEr = ex.Message;
+                Writelog("CreateDataTableForChooseFiles() :" + ex.Message);
             }
             return iReturn;
         }
@@ -412,7 +412,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                Writelog("ChooseFilesForAdding() :" + ex.Message.ToString());
+                Writelog("ChooseFilesForAdding() :" + ex.Message);
             }
             return iReturn;
         }
@@ -441,8 +441,8 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                sEr = ex.Message.ToString();
-                Writelog("SetGenealogyDetailsInToolsClass() :" + ex.Message.ToString());
+                sEr = ex.Message;
+                Writelog("SetGenealogyDetailsInToolsClass() :" + ex.Message);
             }
             return iReturnCode;
         }
@@ -503,7 +503,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                Writelog("HandleMultipleDocumentAddWindowLoadEvent() :" + ex.Message.ToString());
+                Writelog("HandleMultipleDocumentAddWindowLoadEvent() :" + ex.Message);
             }
         }
 
@@ -535,8 +535,8 @@ namespace WrenchoutLookAddIn
                     sFilePath = dr["FILE_PATH"].ToString();
                     drow["COMMENTS"] = System.DBNull.Value;
                     drow["FILE_PATH"] = sFilePath;
-                    System.IO.FileInfo oFileinfo = new System.IO.FileInfo(sFilePath.ToString());
-                    drow["FILE_NAME"] = oFileinfo.Name.ToString();
+                    System.IO.FileInfo oFileinfo = new System.IO.FileInfo(sFilePath);
+                    drow["FILE_NAME"] = oFileinfo.Name;
                     drow["DOCUMENT_GENEALOGY"] = System.DBNull.Value;
                     drow["DOCUMENT_GENEALOGYID"] = 0;
                     drow["DOCUMENT_ID"] = 0;
@@ -615,7 +615,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                Writelog("FillFiles() :" + ex.Message.ToString());
+                Writelog("FillFiles() :" + ex.Message);
             }
         }
 
@@ -657,7 +657,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    Writelog("DefaultRevisionSeries() :" + e.Message.ToString());
+                    Writelog("DefaultRevisionSeries() :" + e.Message);
                 }
                 catch { }
                 return -1;

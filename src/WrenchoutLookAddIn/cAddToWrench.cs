@@ -123,7 +123,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                sError = ex.Message.ToString();
+                sError = ex.Message;
             }
             return blnReturn;
         }

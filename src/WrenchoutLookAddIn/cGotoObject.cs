@@ -194,7 +194,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                sError = ex.Message.ToString();
+                sError = ex.Message;
             }
             return bInitialisationSuccess;
         }
@@ -244,7 +244,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception Ex)
             {
-                Writelog("Open with Exception :" + Ex.Message.ToString());
+                Writelog("Open with Exception :" + Ex.Message);
             }
         }
 
@@ -421,7 +421,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                WriteLogFile("ClickTaskOrDocument-Exception : " + ex.Message.ToString());
+                WriteLogFile("ClickTaskOrDocument-Exception : " + ex.Message);
             }
         }
         private void ShowDocumentDetailsForSaveAndSend(int iDocId)
@@ -557,7 +557,7 @@ namespace WrenchoutLookAddIn
             try
             {
 
-                sSqls[0] = "*,SELECT OBJECT_ID AS TRANS_ID FROM MAIL_BOX WHERE OBJECT_TYPE=" + 13 + " AND MAIL_ID=" + iMailIdentifier + "" ?? "";
+                sSqls[0] = "*,SELECT OBJECT_ID AS TRANS_ID FROM MAIL_BOX WHERE OBJECT_TYPE=" + 13 + " AND MAIL_ID=" + iMailIdentifier;
                 iStatus = oTools.GetData(oTools.Native, sSqls, ref odtTemp, ref sErrorAndSQLString);
 
                 if (iStatus != -1 && odtTemp != null && odtTemp.Tables.Count > 0 && odtTemp.Tables[0].Rows.Count > 0)
@@ -630,7 +630,7 @@ namespace WrenchoutLookAddIn
             int iObjectType = -1;
             try
             {
-                sSqls[0] = "*,SELECT OBJECT_TYPE FROM MAIL_BOX WHERE  MAIL_ID=" + iMailIdentifief + "" ?? "";
+                sSqls[0] = "*,SELECT OBJECT_TYPE FROM MAIL_BOX WHERE  MAIL_ID=" + iMailIdentifief;
                 iStatus = oTools.GetData(oTools.Native, sSqls, ref odtTemp, ref sErrorAndSQLString);
 
                 if (iStatus != -1 && odtTemp != null && odtTemp.Tables.Count > 0 && odtTemp.Tables[0].Rows.Count > 0)
@@ -690,7 +690,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                WriteLogFile("GetDocQuery :" + ex.Message.ToString());
+                WriteLogFile("GetDocQuery :" + ex.Message);
             }
             return sSQL;
         }

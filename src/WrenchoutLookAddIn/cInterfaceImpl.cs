@@ -486,7 +486,7 @@ namespace WrenchoutLookAddIn
             catch (Exception ex)
             {
                 iRet = -1;
-                sError = ex.Message.ToString();
+                sError = ex.Message;
             }
             return iRet;
 
@@ -672,14 +672,13 @@ namespace WrenchoutLookAddIn
                         MessageBox.Show(WMsg.MsgManager.GetMessage("M_6064"), oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
                     }
-                    frmBOMPropertyValues eBOM = new frmBOMPropertyValues(ref oTools, CEnum.Action.DETAILS);
+                    oBOMDetails = new frmBOMPropertyValues(ref oTools, CEnum.Action.DETAILS);
                     if (iBOMCategory == 0)
-                        eBOM.BOMCategory = CEnum.BOMCategory.EBOM;
+                        oBOMDetails.BOMCategory = CEnum.BOMCategory.EBOM;
                     else
-                        eBOM.BOMCategory = CEnum.BOMCategory.MBOM;
+                        oBOMDetails.BOMCategory = CEnum.BOMCategory.MBOM;
 
 
-                    oBOMDetails = eBOM;
                     Cursor.Current = Cursors.Default;
                     oBOMDetails.GenoKey = iBOMGenoKey;
                     oBOMDetails.BOM_ID = iBOMId;
@@ -1316,15 +1315,13 @@ namespace WrenchoutLookAddIn
 
         public int GetObjectTypeSQL(Shared.Enumerators.Objects eObjectType, int iGenoKey_OR_BOMCategory, Enumerators.EnumExplorerView eExplorerView, ref string sFields, ref string sJoins, ref string sWhere, ref string sOrderBy, ref string rsErr)
         {
-            int iret = new FrameworkTools(ref oTools).GetObjectTypeSQL(eObjectType, iGenoKey_OR_BOMCategory, eExplorerView, ref sFields, ref sJoins, ref sWhere, ref sOrderBy, ref rsErr);
-            return iret;
+            return new FrameworkTools(ref oTools).GetObjectTypeSQL(eObjectType, iGenoKey_OR_BOMCategory, eExplorerView, ref sFields, ref sJoins, ref sWhere, ref sOrderBy, ref rsErr);
         }
 
         public int GetExplorerObjectDetailsNucleus(int iGenokey, NucleusEnumerators.Nucleus_Objects oObjectType, 
         string sFilterCondition, ref string sFieldList, int iViewType, ref int iRowCount, string sCustomCharFields, ref DataSet oDsExplorer, ref string sError)
         {
-            int iRet = new FrameworkTools(ref oTools).GetExplorerObjectDetailsNucleus(iGenokey, oObjectType, sFilterCondition, ref sFieldList, iViewType, ref iRowCount, sCustomCharFields, ref oDsExplorer, ref sError);
-            return iRet;
+            return new FrameworkTools(ref oTools).GetExplorerObjectDetailsNucleus(iGenokey, oObjectType, sFilterCondition, ref sFieldList, iViewType, ref iRowCount, sCustomCharFields, ref oDsExplorer, ref sError);
         }
 
         public int GetObjectPersonalFolderDetailsNucleus(int iFolderID, NucleusEnumerators.Nucleus_Objects oObjectType, string sFiltercondition,
@@ -3771,7 +3768,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
-                sErr = ex.Message.ToString();
+                sErr = ex.Message;
                 try
                 {
                     oTools.ErrorLog(ex.ToString(), ex.Message, "GetRevisionSeriesDetailsForDocument", "cInterfaceImpl", " WrenchENT");
@@ -4160,7 +4157,7 @@ namespace WrenchoutLookAddIn
             catch (Exception ex)
             {
                 iRet = -1;
-                sErr = ex.Message.ToString();
+                sErr = ex.Message;
                 try
                 {
                     oTools.ErrorLog(ex.ToString(), ex.Message, " ", "cInterfaceImpl", "WrenchENT");

@@ -124,7 +124,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ProcessSaveAndSendWithWrench", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ProcessSaveAndSendWithWrench", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
             }
@@ -371,11 +371,11 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "InitialiseTools", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "InitialiseTools", "cSaveAndSend", "WrenchOutlookAddIn");
 
                 }
                 catch { }
-                rsErrMsg = ex.Message.ToString();
+                rsErrMsg = ex.Message;
             }
 
             return isSucceed;
@@ -416,7 +416,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "CollectParentDpocumentDetails", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "CollectParentDpocumentDetails", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
 
@@ -493,7 +493,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ReplaceFile", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ReplaceFile", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
                 return -1;
@@ -550,7 +550,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ReplaceFile", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ReplaceFile", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
                 return -1;
@@ -804,7 +804,7 @@ namespace WrenchoutLookAddIn
                         DataSet oDs = new DataSet();
                         sErr = string.Empty;
                         int iRetVal = -1;
-                        Writelog("Query : " + sQuery[0].ToString());
+                        Writelog("Query : " + sQuery[0]);
                         iRetVal = oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErr);
                         if (iRetVal == 1)
                         {
@@ -851,10 +851,10 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "SaveAndSendInWrenchWithOutOpenAddWindow", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "SaveAndSendInWrenchWithOutOpenAddWindow", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
-                Writelog("Open with Exception :" + ex.Message.ToString());
+                Writelog("Open with Exception :" + ex.Message);
 
             }
         }
@@ -887,7 +887,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "CollectCorrespondenceID", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "CollectCorrespondenceID", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
 
@@ -926,7 +926,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "CollectDefaultCorrGenealogy", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "CollectDefaultCorrGenealogy", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
 
@@ -1078,7 +1078,7 @@ namespace WrenchoutLookAddIn
                             DataSet oDs = new DataSet();
                             sErr = string.Empty;
                             int iRetVal = -1;
-                            Writelog("Query : " + sQuery[0].ToString());
+                            Writelog("Query : " + sQuery[0]);
                             iRetVal = oTools.GetData(oTools.Native, sQuery, ref oDs, ref sErr);
                             if (iRetVal == 1)
                             {
@@ -1126,10 +1126,10 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "SaveAndSendInWrench", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "SaveAndSendInWrench", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
-                Writelog("Open with Exception :" + ex.Message.ToString());
+                Writelog("Open with Exception :" + ex.Message);
 
             }
         }
@@ -1277,10 +1277,10 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ClickTaskOrDocument", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ClickTaskOrDocument", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
-                WriteLogFile("ClickTaskOrDocument-Exception : " + ex.Message.ToString());
+                WriteLogFile("ClickTaskOrDocument-Exception : " + ex.Message);
 
             }
 
@@ -1306,7 +1306,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ShowTrasmittal", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ShowTrasmittal", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
 
@@ -1331,7 +1331,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ShowDocumentDetails", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ShowDocumentDetails", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
 
@@ -1376,7 +1376,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ShowTaskProperties", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ShowTaskProperties", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
             }
@@ -1426,10 +1426,10 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "GetDocQuery", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "GetDocQuery", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
-                WriteLogFile("GetDocQuery :" + ex.Message.ToString());
+                WriteLogFile("GetDocQuery :" + ex.Message);
 
             }
             return szQuery;
@@ -1470,7 +1470,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "GetTransmittalreferenceNoFromMailBoady", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "GetTransmittalreferenceNoFromMailBoady", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
 
@@ -1508,7 +1508,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ShowTransmittalDetails", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ShowTransmittalDetails", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
 
@@ -1542,7 +1542,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "GetWBSIDAndOrderID", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "GetWBSIDAndOrderID", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
 
@@ -1582,7 +1582,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "ProcessMenuClick", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "ProcessMenuClick", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
             }
@@ -1615,7 +1615,7 @@ namespace WrenchoutLookAddIn
             {
                 try
                 {
-                    oTools.ErrorLog(ex.Message.ToString(), ex.Message.ToString(), "IDentifyClickedEvent", "cSaveAndSend", "WrenchOutlookAddIn");
+                    oTools.ErrorLog(ex.Message, ex.Message, "IDentifyClickedEvent", "cSaveAndSend", "WrenchOutlookAddIn");
                 }
                 catch { }
             }

@@ -450,9 +450,9 @@ namespace WrenchoutLookAddIn
 
             try
             {
-                if (!Directory.Exists(oTools.LocalUserAppDataPath + @"\" + "Attachment".ToString()))
+                if (!Directory.Exists(oTools.LocalUserAppDataPath + @"\" + "Attachment"))
                 {
-                    Directory.CreateDirectory(oTools.LocalUserAppDataPath + @"\" + "Attachment".ToString());
+                    Directory.CreateDirectory(oTools.LocalUserAppDataPath + @"\" + "Attachment");
                 }
 
                 if (System.IO.File.Exists(oTools.LocalUserAppDataPath + "\\Attachment\\" + sChkOutFileName))
@@ -557,8 +557,7 @@ namespace WrenchoutLookAddIn
 
                 // prepare the sql query
                 sFieldList = "LOGIN_NAME,PASSWORD,USER_NAME,EXT_MAIL_ID,DEFAULT_CHECK_OUT_PATH";
-                sError = ("*, SELECT " + sFieldList + " FROM USER_MSTR WHERE LOGIN_NAME=N'" + oTools.CompileSQL(oTools.LoginName) + "'");
-                arrCmdDlg[0] = sError.ToString();
+                arrCmdDlg[0] = "*, SELECT " + sFieldList + " FROM USER_MSTR WHERE LOGIN_NAME=N'" + oTools.CompileSQL(oTools.LoginName) + "'";
 
                 iRes = oTools.GetData(oTools.Native, arrCmdDlg, ref rdsUserDetails, ref sError);
 

@@ -279,7 +279,7 @@ namespace WrenchoutLookAddIn
                     }
                     catch (Exception e)
                     {
-                        Writelog("Error spath=" + e.Message.ToString());
+                        Writelog("Error spath=" + e.Message);
                     }
 
 
@@ -400,11 +400,11 @@ namespace WrenchoutLookAddIn
                     #region UI Logic
 
                     wndLogin = new Utilities.frmLogin(ref oTools);
-                    ((System.Windows.Forms.Form)wndLogin).Load += new EventHandler(HandleLoginWindowLoadEvent);
+                    wndLogin.Load += new EventHandler(HandleLoginWindowLoadEvent);
                     wndLogin.IsCalledFromPlugIn = 1;
                     wndLogin.IsCalledFromPlugInOutlook = 1;
                     wndLogin.PlugInConfigpath = this.sConfigPath;
-                    ((System.Windows.Forms.Form)wndLogin).ShowDialog();
+                    wndLogin.ShowDialog();
 
                     #endregion
 
@@ -427,11 +427,11 @@ namespace WrenchoutLookAddIn
                         oTools.AuthenticationType = 1;
                         #region UI Logic
 
-                        ((System.Windows.Forms.Form)ofrmLogin).Load += new EventHandler(HandleLoginWindowLoadEvent);
+                        ofrmLogin.Load += new EventHandler(HandleLoginWindowLoadEvent);
                         ofrmLogin.IsCalledFromPlugIn = 1;
                         ofrmLogin.IsCalledFromPlugInOutlook = 1;
                         ofrmLogin.PlugInConfigpath = this.sConfigPath;
-                        ((System.Windows.Forms.Form)ofrmLogin).ShowDialog();
+                        ofrmLogin.ShowDialog();
 
                         #endregion
 
@@ -440,7 +440,7 @@ namespace WrenchoutLookAddIn
                     {
                         oTools.AuthenticationType = 1;
                         ofrmLogin.AutoLogin = 1;
-                        ((System.Windows.Forms.Form)ofrmLogin).Load += new EventHandler(HandleLoginWindowLoadEvent);
+                        ofrmLogin.Load += new EventHandler(HandleLoginWindowLoadEvent);
                         ofrmLogin.Login(sMACId, sMACPassword, sMACLoginName, ref sErr);
                     }
                 }
@@ -453,18 +453,18 @@ namespace WrenchoutLookAddIn
                     if (itype == -1  || itype == 0)
                     {
                         oTools.AuthenticationType = 2;
-                        ((System.Windows.Forms.Form)wndLogin).Load += new EventHandler(HandleLoginWindowLoadEvent);
+                        wndLogin.Load += new EventHandler(HandleLoginWindowLoadEvent);
                         wndLogin.IsCalledFromPlugIn = 1;
                         wndLogin.IsCalledFromPlugInOutlook = 1;
                         wndLogin.PlugInConfigpath = this.sConfigPath;
-                        ((System.Windows.Forms.Form)wndLogin).ShowDialog();
+                        wndLogin.ShowDialog();
 
                     }
                     else if (itype == 1)   // Given Oauth ID's match with Existing
                     {
                         wndLogin.AutoLogin = 1;
                         oTools.AuthenticationType = 2;
-                        ((System.Windows.Forms.Form)wndLogin).Load += new EventHandler(HandleLoginWindowLoadEvent);
+                        wndLogin.Load += new EventHandler(HandleLoginWindowLoadEvent);
                         wndLogin.Login(sMACId, sMACPassword, sMACLoginName, ref sErr);
                     }
                 }
