@@ -225,16 +225,16 @@ namespace WrenchoutLookAddIn
                 Writelog("Object Type :" + iObjectType);
                 if (iObjectType >= 0)
                 {
-                    switch (iObjectType.ToString())
+                    switch (iObjectType)
                     {
-                        case "0":
+                        case (int)ObjectTypes.Document:
 
                             ClickTaskOrDocument(iMailid, iObjectType, true);
                             break;
-                        case "1":
+                        case (int)ObjectTypes.Task:
                             ClickTaskOrDocument(iMailid, iObjectType, false);
                             break;
-                        case "13":
+                        case (int)ObjectTypes.Transmittal:
                             bTransmittal = true;
                             ShowTrasmittal(iMailid);
                             break;
@@ -255,16 +255,16 @@ namespace WrenchoutLookAddIn
             try
             {
                 Writelog("Enter IDentifyClickedEvent()");
-                switch (iClickeditem.ToString())
+                switch (iClickeditem)
                 {
-                    case "0":
+                    case (int)MenuItems.Document:
 
                         ClickTaskOrDocument(iMailid, iClickeditem, true);
                         break;
-                    case "1":
+                    case (int)MenuItems.Task:
                         ClickTaskOrDocument(iMailid, iClickeditem, false);
                         break;
-                    case "13":
+                    case (int)MenuItems.Transmittal:
                         ShowTrasmittal(iMailid);
                         break;
                 }
@@ -297,7 +297,7 @@ namespace WrenchoutLookAddIn
                 sSqls[0] = "*,SELECT OBJECT_ID ,OBJECT_TYPE  FROM MAIL_BOX  WHERE MAIL_ID IN ( " + iMailID + ") AND OBJECT_TYPE IN (1,0)";
 
                 iStatus = oTools.GetData(oTools.Native, sSqls, ref odtTemp, ref sErrorAndSQLString);
-                if (iMenu == 0)
+                if (iMenu == (int)MenuItems.Document)
                 {
                     if (!(odtTemp != null && odtTemp.Tables.Count >= 1 && odtTemp.Tables[0].Rows.Count >= 1))
                     {
@@ -319,7 +319,7 @@ namespace WrenchoutLookAddIn
                     {
                         int.TryParse(odtTemp.Tables[0].Rows[0]["OBJECT_TYPE"].ToString(), out iObjectType);
                         int.TryParse(odtTemp.Tables[0].Rows[0]["OBJECT_ID"].ToString(), out iObjectID);
-                        if (iObjectType == 0)
+                        if (iObjectType == (int)ObjectTypes.Document)
                         {
                             bDocument = true;
                         }
@@ -339,7 +339,7 @@ namespace WrenchoutLookAddIn
                                 {
                                     int.TryParse(odtTemp2.Tables[0].Rows[0]["TASK_ID"].ToString(), out iTask_ID);
                                     int.TryParse(odtTemp2.Tables[0].Rows[0]["TASK_REVNO"].ToString(), out iRevNo);
-                                    if (iMenu == 0)
+                                    if (iMenu == (int)MenuItems.Document)
                                     {
                                         if (iTask_ID > 0)
                                         {
@@ -382,7 +382,7 @@ namespace WrenchoutLookAddIn
                         }
                         else if (bDocument == true)
                         {
-                            if (iMenu != 0)
+                            if (iMenu != (int)MenuItems.Document)
                             {
                                 MessageBox.Show("This mail does not contain any task, please click on document", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                             }
@@ -410,7 +410,7 @@ namespace WrenchoutLookAddIn
                     }
                     else
                     {
-                        if (iMenu == 0)
+                        if (iMenu == (int)MenuItems.Document)
                             MessageBox.Show("This mail does not contain any document related object(s)", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         else
                             MessageBox.Show("This mail does not contain any task related object(s)", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -557,7 +557,7 @@ namespace WrenchoutLookAddIn
             try
             {
 
-                sSqls[0] = "*,SELECT OBJECT_ID AS TRANS_ID FROM MAIL_BOX WHERE OBJECT_TYPE=" + 13 + " AND MAIL_ID=" + iMailIdentifier;
+                sSqls[0] = "*,SELECT OBJECT_ID AS TRANS_ID FROM MAIL_BOX WHERE OBJECT_TYPE=" + (int)ObjectTypes.Transmittal + " AND MAIL_ID=" + iMailIdentifier;
                 iStatus = oTools.GetData(oTools.Native, sSqls, ref odtTemp, ref sErrorAndSQLString);
 
                 if (iStatus != -1 && odtTemp != null && odtTemp.Tables.Count > 0 && odtTemp.Tables[0].Rows.Count > 0)
@@ -573,7 +573,7 @@ namespace WrenchoutLookAddIn
                 }
                 else if (iStatus > 0 && odtTemp != null && odtTemp.Tables.Count > 0 && odtTemp.Tables[0].Rows.Count == 0)
                 {
-                    if (ClickedMenuItem == 13 || bTransmittal)
+                    if (ClickedMenuItem == (int)MenuItems.Transmittal || bTransmittal)
                     {
                         sSqls[0] = "*, SELECT TRANS_ID FROM TRANSMITTAL_MST WHERE TRANS_ID  = " + iMailIdentifier;
 
@@ -652,9 +652,9 @@ namespace WrenchoutLookAddIn
             Dictionary<int, string> dtMenuDetails = new Dictionary<int, string>();
             try
             {
-                dtMenuDetails.Add(0, "DOCUMENT");
-                dtMenuDetails.Add(1, "TASK");
-                dtMenuDetails.Add(13, "TRANSMITTAL");
+                dtMenuDetails.Add((int)MenuItems.Document, "DOCUMENT");
+                dtMenuDetails.Add((int)MenuItems.Task, "TASK");
+                dtMenuDetails.Add((int)MenuItems.Transmittal, "TRANSMITTAL");
             }
             catch (Exception Ex)
             {

@@ -1160,7 +1160,7 @@ namespace WrenchoutLookAddIn
                     {
                         int.TryParse(oDsDocTask.Tables[0].Rows[0]["OBJECT_TYPE"].ToString(), out iForDocTask);
                         int.TryParse(oDsDocTask.Tables[0].Rows[0]["OBJECT_ID"].ToString(), out iForDocTaskID);
-                        if (iForDocTask == 0)
+                        if (iForDocTask == (int)MenuItems.Document)
                         {
                             bDocument = true;
                         }
@@ -1188,7 +1188,7 @@ namespace WrenchoutLookAddIn
                         {
                             int.TryParse(oDsTask.Tables[0].Rows[0]["TASK_ID"].ToString(), out iTaskId);
                             int.TryParse(oDsTask.Tables[0].Rows[0]["TASK_REVNO"].ToString(), out iRevisionNo);
-                            if (iMenu == 0)
+                            if (iMenu == (int)MenuItems.Document)
                             {
                                 if (iTaskId > 0)
                                 {
@@ -1235,7 +1235,7 @@ namespace WrenchoutLookAddIn
                 }
                 else if (bDocument)
                 {
-                    if (iMenu != 0)
+                    if (iMenu != (int)MenuItems.Document)
                     {
                         MessageBox.Show("This mail does not contain any task, please click on document", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
@@ -1265,7 +1265,7 @@ namespace WrenchoutLookAddIn
                 }
                 else
                 {
-                    if (iMenu == 0)
+                    if (iMenu == (int)MenuItems.Document)
                         MessageBox.Show("This mail does not contain any document related object(s)", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     else
                         MessageBox.Show("This mail does not contain any task related object(s)", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1597,15 +1597,15 @@ namespace WrenchoutLookAddIn
             try
             {
                 Writelog("Enter IDentifyClickedEvent()");
-                switch (iClickeditem.ToString())
+                switch (iClickeditem)
                 {
-                    case "0":
-                    case "1":
+                    case (int)MenuItems.Document:
+                    case (int)MenuItems.Task:
                         ClickTaskOrDocument(iMailid, iClickeditem);
                         break;
 
-                    case "2":
-                    case "13":
+                    case 2:
+                    case (int)MenuItems.Transmittal:
                         ShowTrasmittal(iMailid);
                         break;
                 }
