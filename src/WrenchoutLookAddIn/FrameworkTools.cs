@@ -1289,7 +1289,6 @@ namespace WrenchoutLookAddIn
             return iReturn;
         }
 
-        #region COMPLETED CODE
         /// <summary>
         /// Get the Object Id from Object Number
         /// </summary>
@@ -2243,7 +2242,6 @@ namespace WrenchoutLookAddIn
 
             return iReturn;
         }
-        #endregion
         #endregion
     }
 }

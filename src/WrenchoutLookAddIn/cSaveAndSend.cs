@@ -659,7 +659,7 @@ namespace WrenchoutLookAddIn
                                 else
                                 {
 
-                                    #region if document not linked to newly created. just create new document23
+                                    #region if document not linked to newly created. just create new document
 
                                     szReturnNull = string.Empty;
                                     sIsReply = false;
@@ -709,7 +709,7 @@ namespace WrenchoutLookAddIn
 
                             else
                             {
-                                #region if document not linked to newly created. just create new document232
+                                #region if document not linked to newly created. just create new document
 
                                 szReturnNull = string.Empty;
                                 sIsReply = false;
@@ -751,7 +751,7 @@ namespace WrenchoutLookAddIn
                         }
                         else
                         {
-                            #region if document not linked to newly created. just create new document233
+                            #region if document not linked to newly created. just create new document
 
                             szReturnNull = string.Empty;
                             sIsReply = false;
