@@ -63,11 +63,8 @@ namespace WrenchoutLookAddIn.Tests
             cWrenchConnection oConnection;
             Tools oTools = TestServer.Connect(out oConnection);
             string sErr = string.Empty, sShown = null;
-            Ui.WhenShown<Utilities.frmLogin>(f =>
+            Ui.WhenLogin("admin", "guess", f =>
             {
-                Ui.Field<TextBox>(f, "txtLoginName").Text = "admin";
-                Ui.Field<TextBox>(f, "txtPassword").Text = "guess";
-                Ui.Field<Button>(f, "btnLogin").PerformClick();
                 sShown = f.Visible ? Ui.Field<Label>(f, "lblMessage").Text : "closed";
                 Ui.Field<Button>(f, "btnExit").PerformClick();
             });

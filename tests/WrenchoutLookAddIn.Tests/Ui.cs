@@ -32,15 +32,16 @@ namespace WrenchoutLookAddIn.Tests
         }
 
         /// <summary>
-        /// Logs in through the next login window with the name and password given.
+        /// Logs in through the next login window with the name and password given, then does what is given with the window.
         /// </summary>
-        public static void WhenLogin(string sLoginName, string sPassword)
+        public static void WhenLogin(string sLoginName, string sPassword, Action<Utilities.frmLogin> then = null)
         {
             WhenShown<Utilities.frmLogin>(f =>
             {
                 Field<TextBox>(f, "txtLoginName").Text = sLoginName;
                 Field<TextBox>(f, "txtPassword").Text = sPassword;
                 Field<Button>(f, "btnLogin").PerformClick();
+                then?.Invoke(f);
             });
         }
 
