@@ -46,7 +46,14 @@ namespace WrenchoutLookAddIn
                 }
 
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                try
+                {
+                    oTools.ErrorLog(ex.ToString(), ex.Message, "StartThread", "InterFaceThread", "Framework");
+                }
+                catch { }
+            }
             
         }
 
@@ -61,8 +68,10 @@ namespace WrenchoutLookAddIn
                 iSuccess = odocTools.DelinkDocument(iParentId, iChildId, iMainIntRevNo, iChildIntRevNo, ref rsErr);
                 return iSuccess;
             }
-            catch (System.Exception)
-            { }
+            catch (System.Exception ex)
+            {
+                rsErr = ex.Message;
+            }
             return iSuccess;
         }
 

@@ -203,7 +203,10 @@ namespace WrenchoutLookAddIn
                     #endregion
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Writelog("ProcessMenuClick() :" + ex.Message);
+            }
         }
 
 
@@ -237,7 +240,10 @@ namespace WrenchoutLookAddIn
                     #endregion
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Writelog("ProcessMenuClickForSelectedAttachments() :" + ex.Message);
+            }
         }
 
         /// <summary>
@@ -341,12 +347,14 @@ namespace WrenchoutLookAddIn
                         oAddMultipleDocument.Load += new System.EventHandler(this.HandleMultipleDocumentAddWindowLoadEvent);
                         oAddMultipleDocument.ShowDialog();
                         oAddMultipleDocument.BringToFront();
+                        oAddMultipleDocument.Dispose();
                         #endregion
                     }
                     else if (sAttachmentPaths.Length == 1)
                     {
                         Document.frmAddDocument frm = new Document.frmAddDocument(ref oTools, sAttachmentPaths[0].ToString(), Shared.Enumerators.AddFileType.Normal);
                         frm.ShowDialog();
+                        frm.Dispose();
                     }
                 }
             }
@@ -405,6 +413,7 @@ namespace WrenchoutLookAddIn
                         frm.ShowDialog();
                         if (frm.IsOkbuttonclicked)
                             iReturn = 1;
+                        frm.Dispose();
                     }
                     else
                         iReturn = 1;
@@ -412,6 +421,7 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception ex)
             {
+                sEr = ex.Message;
                 Writelog("ChooseFilesForAdding() :" + ex.Message);
             }
             return iReturn;

@@ -86,7 +86,10 @@ namespace WrenchoutLookAddIn
                     #endregion
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Writelog("ProcessMenuClick() :" + ex.Message);
+            }
         }
 
 

@@ -131,8 +131,9 @@ namespace WrenchoutLookAddIn
                     IDentifyClickedEvent(MailID, ClickedMenuItem, bCheckInDocInfo);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Writelog("ProcessMenuClick() :" + ex.Message);
             }
         }
 
@@ -160,9 +161,9 @@ namespace WrenchoutLookAddIn
                         OpenInWrench(MailID);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Writelog("ProcessOpenWithWrench() :" + ex.Message);
             }
         }
         #endregion

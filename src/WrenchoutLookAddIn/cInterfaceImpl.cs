@@ -1197,7 +1197,7 @@ namespace WrenchoutLookAddIn
             try
             {
                 WBSTools oWBSTools = new WBSTools(ref oTools);
-                oWBSTools.BypassTasks(TaskIdsToBypass, true, iCalledFor);
+                oWBSTools.BypassTasks(TaskIdsToBypass, bAskConfirmation, iCalledFor);
             }
             catch
             {
@@ -2807,7 +2807,7 @@ namespace WrenchoutLookAddIn
             try
             {
                 CommonSearch oCommonSearch = new CommonSearch(ref oTools);
-                iReturn = oCommonSearch.BulkRoute(ref oDsRoutingData, "TSK", ref oDsErrors_Route, ref sErr_RouteTask);
+                iReturn = oCommonSearch.BulkRoute(ref oDsRoutingData, sObject, ref oDsErrors_Route, ref sErr_RouteTask);
                 return iReturn;
             }
             catch (Exception ex)
@@ -4008,7 +4008,7 @@ namespace WrenchoutLookAddIn
                 {
                     oDs.Tables[0].Rows[0]["GENO_KEY"] = iGenoKey;
                 }
-                oDs.Tables[0].Rows[0]["ORDER_ID"] = iSystemCodeGenoKey;
+                oDs.Tables[0].Rows[0]["ORDER_ID"] = iOrderID != (int)CommonCorresMenus.ORDER_DETAILS.COMMENT_COMMON_FOLDER ? iOrderID : iSystemCodeGenoKey;
                 oDs.Tables[0].Rows[0]["ORDER_NO"] = sOrderNo;
                 if (oDsPassedDetails.Tables[0].Columns.Contains("CLIENT_REF")) oDs.Tables[0].Rows[0]["CLIENT_REF_NO"] = oDsPassedDetails.Tables[0].Rows[0]["CLIENT_REF"].ToString();
                 oDs.Tables[0].Rows[0]["PARENT_DOC_ID"] = oDsPassedDetails.Tables[0].Rows[0]["IDOC_ID"].ToString();
@@ -4229,7 +4229,7 @@ namespace WrenchoutLookAddIn
                 oNewCorrespondence.FolderID = iFolderID;
                 oNewCorrespondence.DocGenKey = iGenoKey;
                 oNewCorrespondence.CallingFromExplore = iCallingFromExplore;
-                oNewCorrespondence.bGenoFromPFExist = true;
+                oNewCorrespondence.bGenoFromPFExist = bGenoFromPFExist;
                 if (iOrderID > 0)
                 {
                     oNewCorrespondence.OrderID = iOrderID;
@@ -4237,7 +4237,7 @@ namespace WrenchoutLookAddIn
                     oNewCorrespondence.bOrderFromPFExist = true;
 
                 }
-                oNewCorrespondence.CallingFromWorksspace = 1;
+                oNewCorrespondence.CallingFromWorksspace = CallingFromWorksspace;
                 if (scFileList != null && scFileList.Count > 0)
                 {
                     oNewCorrespondence.FilePath = scFileList[0];
@@ -4259,7 +4259,7 @@ namespace WrenchoutLookAddIn
             try
             {
                 DocumentTools oDocTool = new DocumentTools(ref oTools);
-                oDocTool.ReferenceDocumentOperations(ref oDsRefDtls, eOperations, ref sErr, bReferenceDocOperation = true);
+                oDocTool.ReferenceDocumentOperations(ref oDsRefDtls, eOperations, ref sErr, bReferenceDocOperation);
                 if(sErr.Length>0)
                     throw new Exception(sErr);
                 

@@ -484,7 +484,11 @@ namespace WrenchoutLookAddIn
 
                 // Calling Replace Method
 
-                oDocManager.Replace(ref oDsSchema, out sErrMsg);
+                if (oDocManager.Replace(ref oDsSchema, out sErrMsg) != Shared.NucleusEnumerators.ReturnCode_Nucleus.SUCCESS)
+                {
+                    rsErr = sErrMsg.ToString();
+                    return -1;
+                }
 
 
                 return 1;
@@ -612,6 +616,13 @@ namespace WrenchoutLookAddIn
                                 }
                                 oDocTools.AssignDocumentProperties(iGeno_key, ref iDocID, szReturnNull, SaveFullpath, fileType, oOutPutDs, out sErr);
 
+                                if (sErr.Length > 0)
+                                {
+                                    MessageBox.Show(sErr, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                    Writelog("AssignDocumentProperties : Error : " + sErr);
+                                    return;
+                                }
+
                                 oDsFile = oDocTools.oDsFileCopy;
                                 #region Code for Linking created Document to The Selected Mail
 
@@ -624,7 +635,8 @@ namespace WrenchoutLookAddIn
                                 if (oDocMaster.GetSchemaLinkCorrespondence(out oDsSchema, out sError) != Shared.NucleusEnumerators.ReturnCode_Nucleus.SUCCESS)
                                 {
 
-                                    foundRows[0]["COMMENTS"] = sError;
+                                    MessageBox.Show(sError, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                    return;
                                 }
                                 int iReply_Corr_ID = -1;
 

@@ -146,7 +146,7 @@ namespace WrenchoutLookAddIn
                         MessageBox.Show("Windows authentication failed, please contact your administrator", oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return oReturn;
                     }
-                    Utilities.frmLogin frm = new Utilities.frmLogin(ref oTools);
+                    Utilities.frmLogin frm = wndLogin = new Utilities.frmLogin(ref oTools);
                     if (iResult == 0)
                     {
                         oTools.AuthenticationType = 1;
@@ -347,12 +347,12 @@ namespace WrenchoutLookAddIn
 
                 try
                 {
-                    int LocalServerId = -1;
+                    int LocalServerId = 1;
                     string sLocalServerId = "-1";
                     if (Shared.Manager.ReadData("OPTIONS", "LOCAL_SERVER", ref sLocalServerId, sPath, ref sErr) == 1)
                         LocalServerId = Convert.ToInt32(sLocalServerId);
 
-                    oTools.LocalServerID = 1;
+                    oTools.LocalServerID = LocalServerId;
                 }
                 catch
                 {

@@ -295,7 +295,7 @@ namespace WrenchoutLookAddIn
                 #region 4. Read Local Server from ini file
                 try
                 {
-                    int iLocTempId = -1;
+                    int iLocTempId = 1;
                     string sLocId = "-1";
 
                     Writelog("ConnectToWrenchServer(), Going To ReadLocal Server");
@@ -304,7 +304,7 @@ namespace WrenchoutLookAddIn
 
                     Writelog("ConnectToWrenchServer(), After Reading LOCAL_SERVER,Local Server="
                         + iLocTempId + ", Error: " + sErr);
-                    oTools.LocalServerID = 1;
+                    oTools.LocalServerID = iLocTempId;
                 }
                 catch
                 {

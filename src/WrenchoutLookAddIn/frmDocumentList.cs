@@ -64,9 +64,11 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception eX)
             {
+                MessageBox.Show(eX.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             finally
             {
+                Cursor.Current = Cursors.Default;
             }
         }
 
@@ -90,9 +92,11 @@ namespace WrenchoutLookAddIn
             }
             catch (Exception eX)
             {
+                MessageBox.Show(eX.Message, oTools.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             finally
             {
+                Cursor.Current = Cursors.Default;
             }
         }
     }
