@@ -1426,6 +1426,7 @@ namespace WrenchoutLookAddIn
                     oTools.ErrorLog(e.ToString(), e.Message, "GetExplorerObjectDetailsNucleus", "", "Explorer");
                 }
                 catch { }
+                sError = e.Message;
             }
 
             return iReturn;
@@ -2230,6 +2231,8 @@ namespace WrenchoutLookAddIn
                     }
                 }
                 #endregion
+
+                iReturn = 1;
             }
             catch (Exception e)
             {

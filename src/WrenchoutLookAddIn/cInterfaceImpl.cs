@@ -2398,6 +2398,8 @@ namespace WrenchoutLookAddIn
                         else
                             throw new Exception("This user is not an active user to send the document.");
                     }
+                    if (iRet == -1)
+                        throw new Exception(sErr);
                     iRet = 1;
                 }
 
@@ -2655,7 +2657,7 @@ namespace WrenchoutLookAddIn
             frmAddAssoicated frmAssI = null;
             try
             {
-                frmAssI = new frmAddAssoicated(iLnkObjId, iAssoDocID, sLCSRevNO, sUsrRevNo, iAssoVerNo, true, ref oTools);
+                frmAssI = new frmAddAssoicated(iLnkObjId, iAssoDocID, sLCSRevNO, sUsrRevNo, iAssoVerNo, bReplace, ref oTools);
                 frmAssI.StartPosition = FormStartPosition.CenterScreen;
                 frmAssI.ShowDialog();
             }
@@ -2909,7 +2911,7 @@ namespace WrenchoutLookAddIn
             {
                 frmDCN oCNDetails = new ChangeManagement.frmDCN(ref oTools, iCNId);
                 oCNDetails.Text = "CN-" + sCnNo;
-                oCNDetails.Tag = "CR-" + sCnNo;
+                oCNDetails.Tag = "CN-" + sCnNo;
                 oCNDetails.StartPosition = FormStartPosition.CenterScreen;
                 oCNDetails.ShowDialog();
             }
@@ -3018,7 +3020,7 @@ namespace WrenchoutLookAddIn
         {
             try
             {
-                frmTaskGenealogy frmTskGeno = new frmTaskGenealogy(ref oTools, ref rsGeno, ref rsTskLevels, false);
+                frmTaskGenealogy frmTskGeno = new frmTaskGenealogy(ref oTools, ref rsGeno, ref rsTskLevels, rIsSingle);
                 frmTskGeno.ShowDialog();
                 if (!frmTskGeno.bCancelled)
                 {
@@ -3845,7 +3847,7 @@ namespace WrenchoutLookAddIn
             catch (Exception ex)
             {
                 sErr = ex.Message;
-                iRet = 1;
+                iRet = -1;
                 try
                 {
                     oTools.ErrorLog(ex.ToString(), ex.Message, "Get_TaskName", "WBSPublicTools", "Utilities");
@@ -3915,7 +3917,7 @@ namespace WrenchoutLookAddIn
             catch (Exception ex)
             {
                 sErr = ex.Message;
-                iRet = 1;
+                iRet = -1;
                 try
                 {
                     oTools.ErrorLog(ex.ToString(), ex.Message, "AddComments", "cInterfaceImpl", "WrenchENT");

@@ -232,11 +232,16 @@ namespace WrenchoutLookAddIn
                 roTools.GetDate(ref sVal, ref sStatusMsg);
 
             }
-            catch
+            catch (Exception ex)
             {
                 #region error handling
 
                 iReturnValue = -1;
+                try
+                {
+                    roTools.ErrorLog(ex.Message, ex.Message, "ConnectToWrenchSrv", "cSaveAndSend", "WrenchOutlookAddIn");
+                }
+                catch { }
 
                 #endregion
             }
@@ -1120,6 +1125,7 @@ namespace WrenchoutLookAddIn
 
                             #endregion
                         }
+                        wndAddDoc.Dispose();
 
                     }
                     else

@@ -136,6 +136,7 @@ namespace WrenchoutLookAddIn
                     wndLogin.Load += new EventHandler(HandleLoginWindowLoadEvent);
                     wndLogin.IsCalledFromPlugIn = 1;
                     wndLogin.ShowDialog();
+                    wndLogin.Dispose();
                 }
                 else if (iAuthType == 1)
                 {
@@ -151,6 +152,7 @@ namespace WrenchoutLookAddIn
                     {
                         oTools.AuthenticationType = 1;
                         frm.ShowDialog();
+                        frm.Dispose();
                     }
                     else if (iResult == 1)
                     {
@@ -171,6 +173,7 @@ namespace WrenchoutLookAddIn
                     {
                         oTools.AuthenticationType = 2;
                         wndLogin.ShowDialog();
+                        wndLogin.Dispose();
                     }
                     else if (iResult == 1)
                     {

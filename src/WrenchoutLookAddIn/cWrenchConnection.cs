@@ -405,6 +405,7 @@ namespace WrenchoutLookAddIn
                     wndLogin.IsCalledFromPlugInOutlook = 1;
                     wndLogin.PlugInConfigpath = this.sConfigPath;
                     wndLogin.ShowDialog();
+                    wndLogin.Dispose();
 
                     #endregion
 
@@ -432,6 +433,7 @@ namespace WrenchoutLookAddIn
                         ofrmLogin.IsCalledFromPlugInOutlook = 1;
                         ofrmLogin.PlugInConfigpath = this.sConfigPath;
                         ofrmLogin.ShowDialog();
+                        ofrmLogin.Dispose();
 
                         #endregion
 
@@ -458,6 +460,7 @@ namespace WrenchoutLookAddIn
                         wndLogin.IsCalledFromPlugInOutlook = 1;
                         wndLogin.PlugInConfigpath = this.sConfigPath;
                         wndLogin.ShowDialog();
+                        wndLogin.Dispose();
 
                     }
                     else if (itype == 1)   // Given Oauth ID's match with Existing
@@ -570,8 +573,9 @@ namespace WrenchoutLookAddIn
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                sErr = ex.Message;
             }
 
             return bRet;

@@ -75,6 +75,7 @@ namespace WrenchoutLookAddIn
             catch (Exception e)
             {
                 this.oTools.ErrorLog(e.ToString(), e.Message, "frmDownloadMgr", "frmDownloadmgr","Framework");
+                throw;
             }
         }  
         #endregion
