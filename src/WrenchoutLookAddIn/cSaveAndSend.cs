@@ -634,7 +634,6 @@ namespace WrenchoutLookAddIn
                                 DataSet oDsSchema = null;
                                 Nucleus_GateWay.cDocument oDocMaster = new Nucleus_GateWay.cDocument(ref oTools);
                                 DataRow oInDr = null;
-                                DataRow[] foundRows = null;
                                 string sError = string.Empty;
 
                                 if (oDocMaster.GetSchemaLinkCorrespondence(out oDsSchema, out sError) != Shared.NucleusEnumerators.ReturnCode_Nucleus.SUCCESS)
